@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds the 13 by 17 cell grid from saved map data and records the player start, goal and time
+/// limit.
+/// </summary>
+public class MapGenerator : MonoBehaviour
+{
+    public Transform frame;
+
+    [SerializeField]
+    private BlockStorage blockstorage;
+
+    [SerializeField]
+    private Transform player_initpos;
+
+    public List<System.Action> action = new List<Action>();
+
+    public int limittime { get; private set; }
+
+    public List<BaseCell> Cells { get { return cells; } }
+
+    public string mapname { get; private set; }
+
+    public GameObject GoalNumber { get; private set; }
+
+    private List<BaseCell> cells = new List<BaseCell>();
+
+    private int goal_number;
+
+    private void Start()
+    {
+    }
+
+    public void Create()
+    {
+        mapname = Session.GetString("MapName", "Map1-1");
+        Debug.Log(mapname);
+        string[] firstcheck = DataFile.GetData(mapname).Split(',');
+        // Unknown map data falls back to reloading files and using Map1-1.
+        if (string.IsNullOrEmpty(firstcheck[0]))
+        {
+            DataFile.Load(Application.persistentDataPath);
+            firstcheck = DataFile.GetData("Map1-1").Split(',');
+        }
+        int index = 0;
+        for (int x = 0; x < 13; x++)
+        {
+            for (int y = 0; y < 17; y++)
+            {
+                // Each entry is "block-id-rotx-roty-rotz"; 13·17 = 221 entries are read row by
+                // row.
+                string[] datachange = firstcheck[index].Split('-');
+                int number = Convert.ToInt32(datachange[0]);
+                int seveid = Convert.ToInt32(datachange[1]);
+                 Vector3 rote = new Vector3(Convert.ToSingle(datachange[2]), Convert.ToSingle(datachange[3]), Convert.ToSingle(datachange[4]));
+                index++;
+                // Id 19 is the player start; it builds the first block of its kind in its place.
+                BaseCell clone = blockstorage.ブロックの種類[number].Block[seveid == 19 ? 0 : seveid].PrefabMake().GetComponent<BaseCell>();
+                clone.blockid = seveid;
+                // Incremented first, so cell ids run from 1 to 221.
+                clone.cellid = index;
+                clone.CacheTransform.parent = frame;
+                // Cells are 32 units apart and centred, so column 0 sits at x 16.
+                clone.LocalPosition = new Vector3(y * 32 + 16, x * 32 + 16, -1);
+                clone.LocalScale = Vector3.one;
+                if (seveid == 19)
+                {
+                    player_initpos.position = clone.Position;
+                }
+                else if(seveid == 4 || seveid == 21)
+                {
+                    GoalNumber = clone.CacheGameObject;
+                }
+                // Init runs before Rote, so cells read their starting rotation before it is
+                // turned.
+                clone.Init();
+                clone.Rote(rote);
+                if (number == 0 && seveid == 0 && clone.collider != null && clone.CacheGameObject.tag == "Empty")
+                {
+                    clone.collider.isTrigger = true;
+                }
+
+                cells.Add(clone);
+            }
+        }
+        Debug.Log(DataFile.GetData(mapname + "Time"));
+        limittime = Convert.ToInt32(DataFile.GetData(mapname + "Time"));
+        Debug.Log(limittime);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// ワープ
+/// </summary>
+public class Warp : BaseCell {
+
+	MapManager map_manager;
+	Vector3 warppos;
+
+	public override void Init(){
+		base.Init ();
+		map_manager = Singleton<MapManager>.Instance;
+
+
+	}
+
+	public override void Rote(Vector3 rote){
+		CacheTransform.Rotate (rote);
+	}
+
+	public override void UpdateCell () {
+		//ポーズ中のみ止める
+		if(Pause ()) return;
+
+	}//UpdateCell
+
+	public override void EndInit (){
+
+
+	}//Start
+
+	void OnTriggerEnter(Collider other){
+
+		if(other.tag == "Player"){
+			// Only x and y change, so the player keeps its depth.
+			other.transform.position = new Vector3(warppos.x,warppos.y,other.transform.position.z);
+		}//if
+
+	}
+
+}
