@@ -15,12 +15,13 @@ public class ActiveCloseButton : MonoBehaviour {
 		
 	// Use this for initialization
 	void Start () {
-		close_delay_time = PlayerPrefs.GetFloat("closedelaytime", 2f);
+		close_delay_time = PlayerPrefs.GetFloat("close_delay_time", 2f);
+		StartCoroutine("ActiveClose");
 	}
 
 	/// <summary>
 	/// WaitForSeconds uses scaled time, so a Time.timeScale of 0 stalls this. The delay comes from
-	/// closedelaytime, default 2 s, read in Start.
+	/// close_delay_time, default 2 s, read in Start.
 	/// </summary>
 	IEnumerator ActiveClose () {
 

@@ -701,7 +701,7 @@ public class AdManager : MonoBehaviour {
 	public void SceanMove (){
 		if (AdFlg) {
 			// frag is false & destroy
-			if (BannerMode == "imobile" && BannerControll && Application.loadedLevelName ==("Title")) {
+			if (TitleBannerMode == "imobile" && BannerControll && Application.loadedLevelName ==("Title")) {
 				Debug.Log ("AdManager__imobile_Bana_Hide&Destroy");
 				imobileadbanner.SetVisibility (false);
 			}

@@ -65,8 +65,8 @@ public class EnemyBird : BaseCell
 
     public override void EndInit()
     {
-        // Read here rather than in Init because Rote runs after Init and turns the cell.
-        dir = -CacheTransform.right;
+        // Read here rather than in Init because Rote runs after Init and turns the bird.
+        dir = -bird.right;
     }
 
     public override void UpdateCell()

@@ -63,8 +63,6 @@ public class EnemyCat : BaseCell
         block[1].Disable();
         cat.collider.enabled = false;
         catstate = CatState.Wait;
-        // Starting facing comes from the cell's own rotation before Rote is applied.
-        catstate |= CacheTransform.right.x > 0 ? CatState.Right : CatState.Left;
     }
 
     public override void Rote(Vector3 rote)
@@ -75,6 +73,8 @@ public class EnemyCat : BaseCell
     public override void EndInit()
     {
         dir = -cat.right;
+        // Starting facing comes from the turned cat.
+        catstate |= dir.x < 0 ? CatState.Right : CatState.Left;
     }
 
     public override void UpdateCell()

@@ -159,10 +159,9 @@ public class Flag <T> where T : System.IConvertible
 		//tempの値を調べる
 		System.Array value = System.Enum.GetValues( temp.GetType() );
 
-		// Length comes from the given member's numeric value and the loop stops one short. For a
-		// value of 5, slots 0 to 3 are filled and slot 4 stays false. Slot i matches bit i only
-		// when the values run 0, 1, 2, ...
-		for( int i = 0; i < flag.Length - 1; ++i )
+		// Length comes from the given member's numeric value, and every slot is filled. Slot i
+		// matches bit i only when the values run 0, 1, 2, ...
+		for( int i = 0; i < flag.Length; ++i )
 		{
 			flag[i] = GetFlag( (T)value.GetValue( i ) );
 		}

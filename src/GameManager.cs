@@ -275,6 +275,9 @@ public class GameManager : Singleton<GameManager>
 	//ステージセレクトへ
 	public void StageSelect()
 	{
+		// Leaving a paused stage undoes the pause as OffPause does.
+		PauseManager.Pause = false;
+		Time.timeScale = 1.0f;
 		FadeManager.LoadLevel("StageSelect");
 	}
 

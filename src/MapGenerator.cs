@@ -39,11 +39,15 @@ public class MapGenerator : MonoBehaviour
         mapname = Session.GetString("MapName", "Map1-1");
         Debug.Log(mapname);
         string[] firstcheck = DataFile.GetData(mapname).Split(',');
-        // Unknown map data falls back to reloading files and using Map1-1.
+        // Unknown map data falls back to reloading files, then to Map1-1 for cells and time.
         if (string.IsNullOrEmpty(firstcheck[0]))
         {
             DataFile.Load(Application.persistentDataPath);
-            firstcheck = DataFile.GetData("Map1-1").Split(',');
+            if (string.IsNullOrEmpty(DataFile.GetData(mapname)))
+            {
+                mapname = "Map1-1";
+            }
+            firstcheck = DataFile.GetData(mapname).Split(',');
         }
         int index = 0;
         for (int x = 0; x < 13; x++)

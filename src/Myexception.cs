@@ -231,4 +231,8 @@ public static class MyException
 			_this.constraints |= RigidbodyConstraints.FreezePositionY;
 		}
 	}
+
+	public static GameObject PrefabMake(this GameObject _this) {
+		return PublicMethod.PrefabMake(_this);
+	}
 }

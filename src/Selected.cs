@@ -7,8 +7,8 @@ public class Selected : MonoBehaviour {
 
 	void Awake() {
 		this.stageselect = GameObject.Find("StageSelect");
-		// An object named "StageSelect3" yields "-3", which is sent to GameStart.
-		this.number = "-" + this.gameObject.name.Replace("StageSelect", string.Empty);
+		// An object named "StageSelect3" yields "3", which is sent to GameStart.
+		this.number = this.gameObject.name.Replace("StageSelect", string.Empty);
 	}
 
 	void OnSelect(bool input) {

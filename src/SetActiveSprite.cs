@@ -22,6 +22,7 @@ public class SetActiveSprite : MonoBehaviour {
 	void SetActive(bool active)
 	{
 		// Maps true to 1 and false to 0 for the target's colour.
-		MyException.SetColor(target.color , (active ? 1 : 0));
+		Color color = target.color;
+		target.color = new Color(color.r, color.g, color.b, active ? 1 : 0);
 	}
 }

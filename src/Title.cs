@@ -141,6 +141,11 @@ public class Title : MonoBehaviour
 		}
 
 		DataFile.StageDL(text);
+		// Saved once, so that DataFile.Load finds the built-in maps beside DownLoad.txt.
+		if (!DataFile.FileExists(Application.persistentDataPath + "/PreInstalle.txt"))
+		{
+			DataFile.Create(Application.persistentDataPath + "/PreInstalle.txt");
+		}
 
 		if (op == "OK")
 		{

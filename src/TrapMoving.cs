@@ -32,7 +32,11 @@ public class TrapMoving : BaseCell {
 	/// </summary>
 	Vector3[] dirs = new Vector3[]{Vector3.down,Vector3.right,Vector3.up,Vector3.left};
 	/// <summary>
-	/// Shared by the turn order and the soft-block hit count, so each resets the other.
+	/// Index of the next direction in dirs.
+	/// </summary>
+	int turn;
+	/// <summary>
+	/// Soft-block hit count.
 	/// </summary>
 	int count;
 
@@ -84,9 +88,9 @@ public class TrapMoving : BaseCell {
 
 			// Only layers 10 and 12 make the trap turn.
 			if(hit.transform.gameObject.layer == 10 || hit.transform.gameObject.layer == 12){
-				dir = dirs[count];
+				dir = dirs[turn];
 				// Cycles 0,1,2,3,0; after down it turns right, then up, then left.
-				count = count >= dirs.Length - 1 ? 0 : count+1; 
+				turn = turn >= dirs.Length - 1 ? 0 : turn+1; 
 			}//if
 
 			else{

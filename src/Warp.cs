@@ -27,6 +27,12 @@ public class Warp : BaseCell {
 
 	public override void EndInit (){
 
+		// The destination is the other Warp cell of the map.
+		for(int i = 0; i < map_manager.Cells.Count; i++){
+			if(map_manager.Cells[i] is Warp && map_manager.Cells[i] != this){
+				warppos = map_manager.Cells[i].Position;
+			}//if
+		}//for
 
 	}//Start
 

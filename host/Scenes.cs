@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Registers one builder per scene with the engine stand-in, as the engine would load the
+/// game's scene files.
+/// </summary>
+public static class Scenes
+{
+	// The editor app: its Game scene leads back to MapEditor.
+	public static bool EditorApp;
+
+	public static void Register(bool editor)
+	{
+		EditorApp = editor;
+		Engine.RegisterScene("Title", TitleScene.Build);
+		Engine.RegisterScene("StageSelect", StageSelectScene.Build);
+		Engine.RegisterScene("Game", GameScene.Build);
+		Engine.RegisterScene("Result", ResultScene.Build);
+		Engine.RegisterScene("MapEditor", MapEditorScene.Build);
+	}
+}

@@ -1,0 +1,88 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The Title scene: the settings loader, the logo, the opening panels with their skip button,
+/// the full-screen ad view and the built-in stage data.
+/// </summary>
+public static class TitleScene
+{
+	public static void Build()
+	{
+		// Settings first, so the scripts that read them in Awake see this launch's values.
+		LoadXml loadxml = global::Build.Make("LoadXml").AddComponent<LoadXml>();
+		loadxml.XMLFilePath = Common.ServerUrl + "settings.xml";
+		loadxml.updateRag = -15;
+
+		Camera camera = Common.Add("Title");
+		AdManager admanager = GameObject.Find("Ad").GetComponent<AdManager>();
+
+		Title title = global::Build.Make("Title").AddComponent<Title>();
+		global::Build.Set(title, "開発モード", Title.DebugMode.公開モード);
+		title.admanager = admanager;
+		title.text = new TextAsset(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(TitleScene).Assembly.Location), "StageData.txt")));
+
+		// The logo sits on the picture above the button panel; ObjectPositionChange keeps the two
+		// clear of the banner.
+		GameObject layout = global::Build.Make("Layout", null, 0, -160);
+		tk2dSprite bg = global::Build.Sprite("BG", layout, 0, 300, 640, 600);
+		title.logo = global::Build.Sprite("Logo", layout, 0, 400, 400, 200).gameObject;
+		global::Build.Tap(title.logo, title.gameObject);
+		title.logo.collider.enabled = false;
+		title.tap_start = global::Build.Sprite("TapStart", layout, 0, 150, 300, 50);
+
+		GameObject panel = global::Build.Make("Buttons", null, 0, -380);
+		panel.AddComponent<UIPanel>();
+		tk2dSprite buttonbg = global::Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
+
+		ObjectPositionChange position = layout.AddComponent<ObjectPositionChange>();
+		position.view_camera = camera;
+		position.ui_camera = camera;
+		position.bg = bg;
+		position.buttonbg = buttonbg;
+		position.button = panel.transform;
+		position.deco = new ObjectPositionChange.Decoration();
+		position.deco.top = global::Build.Sprite("DecoTop", null, 0, 440, 640, 80).gameObject;
+		position.deco.bottom = global::Build.Sprite("DecoBottom", null, 0, -440, 640, 80).gameObject;
+
+		// The opening scrolls up over the screen until its last panel passes the logo.
+		GameObject opening = global::Build.Make("Opening");
+		title.opening = opening.transform;
+		title.opening_bg = global::Build.Sprite("OpeningBG", opening, 0, 0, 640, 960);
+		title.opnings = new tk2dSprite[3];
+		for (int i = 0; i < title.opnings.Length; i++)
+		{
+			title.opnings[i] = global::Build.Sprite("Opening" + (i + 1), opening, 0, -300 * i, 560, 280);
+		}
+		title.last_opening = title.opnings[title.opnings.Length - 1].transform;
+		title.skip = global::Build.Button("Skip", opening, title.OpSkip);
+		title.skip.transform.localPosition = new Vector3(250, 430, 0);
+		title.skip.isEnabled = false;
+		opening.SetActive(false);
+
+		title.actad = MakeActAd(admanager, title);
+		global::Build.Set(title, "button", new UIButton[0]);
+
+		global::Build.Make("InatalCheck").AddComponent<InatalCheck>();
+	}
+
+	// The full-screen ad view: its frame waits inactive; the close button ends it and gives the
+	// logo back its tap.
+	static ActAd MakeActAd(AdManager admanager, Title title)
+	{
+		GameObject obj = global::Build.Make("ActAd");
+		ActAd actad = obj.AddComponent<ActAd>();
+		actad.admanager = admanager;
+		GameObject view = global::Build.Make("ActWebView", obj);
+		view.AddComponent<Renderer>().size = new Vector3(560, 800, 0);
+		actad.actwebview = view.AddComponent<ActWebView>();
+
+		actad.frame = global::Build.Sprite("Frame", obj, 0, 0, 600, 900).gameObject;
+		UIButton close = global::Build.Button("Close", actad.frame, actad.Close);
+		close.transform.localPosition = new Vector3(0, -420, 0);
+		close.onClick.Add(new EventDelegate(title.ActAdClose));
+		close.onClick.Add(new EventDelegate(title.OnTitleCollider));
+		actad.frame.SetActive(false);
+		return actad;
+	}
+}

@@ -1,0 +1,4 @@
+// The scripts' default namespace; GameManager, Title and StageSelect import it.
+namespace AssemblyCSharp
+{
+}

@@ -1,0 +1,4 @@
+// Replaces NGUI's UISprite (stand-in): a widget; no atlas and no drawing.
+public class UISprite : UIWidget
+{
+}

@@ -1,0 +1,1 @@
+<!DOCTYPE html><!-- The game server stand-in: the full-screen ad page (ActWebView). --><html><head><meta charset="utf-8"><title>adview</title></head><body>adview</body></html>

@@ -1,0 +1,1 @@
+<!DOCTYPE html><!-- The game server stand-in: the escape banner page (AdEscapeBaner). --><html><head><meta charset="utf-8"><title>banner</title></head><body>banner</body></html>

@@ -1,0 +1,1 @@
+<!DOCTYPE html><!-- The game server stand-in: the route check page the title opens in the browser. --><html><head><meta charset="utf-8"><title>routecheck</title></head><body>OK</body></html>

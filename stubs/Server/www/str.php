@@ -1,0 +1,1 @@
+クッキーのパズルで遊んでいます！ http://store.example/app

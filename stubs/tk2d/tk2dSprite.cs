@@ -1,0 +1,4 @@
+// Replaces 2D Toolkit's tk2dSprite (stand-in): a plain sprite.
+public class tk2dSprite : tk2dBaseSprite
+{
+}
