@@ -81,6 +81,12 @@ public static class Program
 	// A finger's press and release: the engine's mouse messages and NGUI's touch events.
 	public static void Tap(GameObject target)
 	{
+		// A touch reaches only an object whose collider takes it.
+		if ((target.collider != null && !target.collider.enabled) || (target.collider2D != null && !target.collider2D.enabled))
+		{
+			Console.WriteLine("host: " + target.name + " takes no touch now");
+			return;
+		}
 		target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);

@@ -50,6 +50,7 @@ public static class StageSelectScene
 
 		GameObject panel = global::Build.Make("Buttons", ui, 0, -380);
 		panel.AddComponent<UIPanel>().height = 200;
+		// The panel's position is its lower edge, where ObjectPositionChange puts it.
 		tk2dSprite buttonbg = global::Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
 		UIButton prev = global::Build.Button("Prev", panel, stageselect.OnClickPrev);
 		prev.transform.localPosition = new Vector3(-200, 140, 0);

@@ -32,7 +32,8 @@ public static class TitleScene
 		title.tap_start = global::Build.Sprite("TapStart", layout, 0, 150, 300, 50);
 
 		GameObject panel = global::Build.Make("Buttons", null, 0, -380);
-		panel.AddComponent<UIPanel>();
+		panel.AddComponent<UIPanel>().height = 200;
+		// The panel's position is its lower edge, where ObjectPositionChange puts it.
 		tk2dSprite buttonbg = global::Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
 
 		ObjectPositionChange position = layout.AddComponent<ObjectPositionChange>();

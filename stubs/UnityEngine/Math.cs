@@ -309,7 +309,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random(0);
+		// Seeded by the clock at launch, as the engine is; Engine.Reset makes it repeatable.
+		static System.Random rng = new System.Random();
 
 		internal static void Reset()
 		{
