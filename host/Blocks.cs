@@ -8,9 +8,10 @@ using UnityEngine;
 /// </summary>
 public static class Blocks
 {
-	// Solid blocks; layer 12 holds the enemies and traps that walkers turn at, 13 the player.
-	public const int Solid = 10;
-	public const int Enemy = 12;
+	// Solid blocks are on layer 10; walkers turn at layer 12 (enemies, traps, the frame's edges);
+	// the player is on 13, which the dwarf looks for.
+	public const int SolidLayer = 10;
+	public const int EnemyLayer = 12;
 	public const int PlayerLayer = 13;
 
 	// BlockStorage is internal to the game's assembly, so it is made and filled by reflection.
@@ -18,13 +19,13 @@ public static class Blocks
 	{
 		GameObject[] block = new GameObject[22];
 		block[0] = Soft(0, "Empty", 0, SoftFloor.Type.Empty);
-		block[1] = Plain<HardFloor>(1, "HardFloor", Solid, false);
-		block[2] = Soft(2, "SoftFloor", Solid, SoftFloor.Type.Soft);
+		block[1] = Plain<HardFloor>(1, "HardFloor", SolidLayer, false);
+		block[2] = Soft(2, "SoftFloor", SolidLayer, SoftFloor.Type.Soft);
 		block[3] = Watch(3, "PocketWatch", 0, "Empty");
 		block[4] = GoalCell();
 		block[5] = Ramp();
-		block[6] = Plain<MovingFloor>(6, "HardFloor", Solid, false);
-		block[7] = Plain<TrapFloor>(7, "TrapFloor", Solid, false);
+		block[6] = Plain<MovingFloor>(6, "HardFloor", SolidLayer, false);
+		block[7] = Plain<TrapFloor>(7, "TrapFloor", SolidLayer, false);
 		block[8] = Plain<Switch>(8, "Untagged", 0, true);
 		block[9] = Plain<Warp>(9, "Warp", 0, true);
 		block[10] = Wood();
@@ -34,7 +35,7 @@ public static class Blocks
 		block[16] = Bird();
 		block[17] = Dwarf();
 		block[18] = Cat();
-		block[20] = Watch(20, "SoftFloor", Solid, "PocketWatch");
+		block[20] = Watch(20, "SoftFloor", SolidLayer, "PocketWatch");
 		block[21] = CookieGoal();
 		for (int i = 0; i < block.Length; i++)
 		{
@@ -97,7 +98,7 @@ public static class Blocks
 		tk2dSprite soft = Build.Sprite("Soft", cell);
 		soft.spriteName = "ブロック0-2";
 		soft.gameObject.tag = "SoftFloor";
-		soft.gameObject.layer = Solid;
+		soft.gameObject.layer = SolidLayer;
 		Build.Animator(soft.gameObject,
 			Build.Clip("ブロック0-2出現"),
 			Build.Clip("ブロック0-2破壊", 4, "終了"),
@@ -118,7 +119,7 @@ public static class Blocks
 	// 3: the watch in an empty cell; 20: the watch under a cookie block, taken once the block breaks.
 	static GameObject Watch(int id, string tag, int layer, string emptytag)
 	{
-		GameObject obj = Cell(id, tag, layer, layer != Solid);
+		GameObject obj = Cell(id, tag, layer, layer != SolidLayer);
 		PocketWatch cell = obj.AddComponent<PocketWatch>();
 		cell.block = Forms(obj, emptytag);
 		cell.poketwatch = Build.Sprite("PocketWatch", obj).transform;
@@ -138,7 +139,7 @@ public static class Blocks
 	// OnGoal; the cookie part answers OnSoftDestroy and leaves the cell tagged Goal once broken.
 	static GameObject CookieGoal()
 	{
-		GameObject obj = Cell(21, "SoftFloor", Solid, false);
+		GameObject obj = Cell(21, "SoftFloor", SolidLayer, false);
 		tk2dSprite art = Art(obj, "ブロック0-4");
 		Build.Set(obj.AddComponent<Goal>(), "sprite", art);
 		SoftFloor cookie = obj.AddComponent<SoftFloor>();
@@ -152,7 +153,7 @@ public static class Blocks
 
 	static GameObject Ramp()
 	{
-		GameObject obj = Cell(5, "JumpRamp", Solid, false);
+		GameObject obj = Cell(5, "JumpRamp", SolidLayer, false);
 		Art(obj, "ブロック0-5");
 		JumpRamp cell = obj.AddComponent<JumpRamp>();
 		cell.animation = Build.Animator(obj, Build.Clip("ブロック0-5"));
@@ -163,14 +164,14 @@ public static class Blocks
 	// The wood rises out of a floor block, waits and sinks again.
 	static GameObject Wood()
 	{
-		GameObject obj = Cell(10, "HardFloor", Solid, false);
+		GameObject obj = Cell(10, "HardFloor", SolidLayer, false);
 		Art(obj, "ブロック0-10");
 		TrapWood cell = obj.AddComponent<TrapWood>();
 		tk2dSprite wood = Build.Sprite("Wood", obj);
 		wood.spriteName = "ブロック0-10_0";
 		wood.transform.localPosition = Vector3.forward;
 		wood.gameObject.tag = "TrapWood";
-		wood.gameObject.layer = Enemy;
+		wood.gameObject.layer = EnemyLayer;
 		Build.Box(wood.gameObject, 32, 32, true);
 		Build.Set(cell, "enemy", wood.transform);
 		Build.Set(cell, "interval", 120);
@@ -183,7 +184,7 @@ public static class Blocks
 		GameObject obj = Cell(11, "Empty", 0, true);
 		TrapMoving cell = obj.AddComponent<TrapMoving>();
 		cell.block = Forms(obj, "Empty");
-		cell._transfrom = Walker("ブロック0-11", obj).transform;
+		cell._transfrom = Walker("Trap", obj).transform;
 		cell.speed = 60;
 		return obj;
 	}
@@ -193,7 +194,7 @@ public static class Blocks
 	{
 		tk2dSprite art = Build.Sprite(name, cell);
 		art.gameObject.tag = "Enemy";
-		art.gameObject.layer = Enemy;
+		art.gameObject.layer = EnemyLayer;
 		Build.Box(art.gameObject, 32, 32, true);
 		return art;
 	}
@@ -213,7 +214,7 @@ public static class Blocks
 		tk2dSprite card = Build.Sprite("Trump");
 		card.spriteName = "ブロック0-15_0";
 		card.gameObject.tag = "Enemy";
-		card.gameObject.layer = Enemy;
+		card.gameObject.layer = EnemyLayer;
 		Build.Box(card.gameObject, 32, 32, true);
 		card.gameObject.AddComponent<Rigidbody>();
 		tk2dSpriteAnimator animator = Build.Animator(card.gameObject,

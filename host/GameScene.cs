@@ -22,6 +22,11 @@ public static class GameScene
 		// The map: 13 x 17 cells of 32 units on the frame, centred on x 0.
 		tk2dSprite frame = global::Build.Sprite("Frame", null, -272, -160, 544, 416);
 		frame.spriteName = "背景01";
+		// The frame's edges, where walkers and traps turn (layer 12).
+		Wall(frame.gameObject, 272, 432, 544, 32);
+		Wall(frame.gameObject, 272, -16, 544, 32);
+		Wall(frame.gameObject, -16, 208, 32, 416);
+		Wall(frame.gameObject, 560, 208, 32, 416);
 		tk2dSprite tutorial = global::Build.Sprite("Tutorial", null, 0, 300, 320, 96);
 		tutorial.renderer.enabled = false;
 
@@ -114,6 +119,13 @@ public static class GameScene
 	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, string tag = null)
 	{
 		return global::Build.Make(name, parent, x, y, tag);
+	}
+
+	static void Wall(GameObject frame, float x, float y, float width, float height)
+	{
+		GameObject wall = Make("Wall", frame, x, y);
+		wall.layer = Blocks.EnemyLayer;
+		global::Build.Box(wall, width, height);
 	}
 
 	static void Art(GameObject obj, string sprite)

@@ -17,7 +17,7 @@ public static class MapEditorScene
 		// The map side, in the UI's scale (960 units to the screen's height): the map camera sees
 		// 2 units at orthographicSize 1, which MapCamera's zoom changes.
 		GameObject map = global::Build.Make("MapRoot");
-		GameObject view = global::Build.Make("MapCamera", null, 0, 0);
+		GameObject view = global::Build.Make("MapCamera");
 		view.transform.position = new Vector3(0, 0, -10);
 		Camera camera = view.AddComponent<Camera>();
 		camera.orthographic = true;

@@ -44,8 +44,8 @@ public static class ResultScene
 		GameObject share = global::Build.Make("Share", root, 0, -400);
 		Social social = share.AddComponent<Social>();
 		Social.URL url = new Social.URL();
-		url.line = "http://line.me/R/msg/text/?";
-		url.facebook = "https://www.facebook.com/";
+		url.line = "http://chat.example/msg/text/?";
+		url.facebook = "http://social.example/app";
 		global::Build.Set(social, "url", url);
 		global::Build.Tap(global::Build.Make("LINE", share, 0, 0), share);
 		global::Build.Tap(global::Build.Make("FaceBook", share, 160, 0), share);
