@@ -52,15 +52,16 @@ public static class GameScene
 		// button are switched off while paused.
 		GameObject buttons = Make("Buttons", null, 0, -400);
 		UIPanel panel = buttons.AddComponent<UIPanel>();
+		UIButton pausebutton = global::Build.Button("Pause", buttons, pause.OnPause);
+		pausebutton.transform.localPosition = new Vector3(260, 840, 0);
 		UIButton[] controls = new UIButton[]
 		{
 			Control("Left", buttons, -240, player),
 			Control("Right", buttons, -120, player),
 			Control("Jump", buttons, 120, player),
 			Control("Magic", buttons, 240, player),
-			global::Build.Button("Pause", buttons, pause.OnPause),
+			pausebutton,
 		};
-		controls[4].transform.localPosition = new Vector3(260, 840, 0);
 
 		// The pause menu: its buttons send OnButtonUp to GameManager, "StageSelect" leaves, any
 		// other resumes.

@@ -538,14 +538,19 @@ namespace UnityEngine
 				}
 			}
 			Dictionary<long, Contact> now = new Dictionary<long, Contact>();
+			Rigidbody[] bodies = new Rigidbody[all.Count];
+			Bounds[] boxes = new Bounds[all.Count];
 			for (int i = 0; i < all.Count; i++) {
-				Rigidbody ra = all[i].attachedRigidbody;
-				Bounds ba = all[i].bounds;
+				bodies[i] = all[i].attachedRigidbody;
+				boxes[i] = all[i].bounds;
+			}
+			for (int i = 0; i < all.Count; i++) {
+				Rigidbody ra = bodies[i];
 				for (int j = i + 1; j < all.Count; j++) {
-					Rigidbody rb = all[j].attachedRigidbody;
-					if (ra == null && rb == null || ra == rb)
+					Rigidbody rb = bodies[j];
+					if ((object)ra == null && (object)rb == null || (object)ra == rb)
 						continue;
-					if (!ba.Intersects(all[j].bounds))
+					if (!boxes[i].Intersects(boxes[j]))
 						continue;
 					Collider a = all[i], b = all[j];
 					long key = Key(a, b);

@@ -69,12 +69,16 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		Play(clip);
 	}
 
-	// From the first frame, whatever was playing.
+	// From the first frame; the clip already playing goes on.
 	public void Play(tk2dSpriteAnimationClip clip)
 	{
 		if (clip == null || clip.frames == null || clip.frames.Length == 0)
 		{
 			playing = false;
+			return;
+		}
+		if (clip == currentClip && playing && !paused)
+		{
 			return;
 		}
 		++playCount;
