@@ -44,6 +44,11 @@ public class Player : MonoBehaviour
 
 	private void OnButtonDown(GameObject button)
 	{
+		// The controls act only while the stage runs.
+		if (PauseManager.Pause)
+		{
+			return;
+		}
 		switch (button.name)
 		{
 		case "Left":

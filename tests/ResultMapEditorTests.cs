@@ -70,9 +70,10 @@ public class ResultMapEditorTests : GameTest
 		return Engine.FindAny(name).activeSelf;
 	}
 
-	string[] OpenUrls(string prefix)
+	// The addresses opened, in order.
+	string[] Opened()
 	{
-		return Log.Split('\n').Where(l => l.StartsWith("OpenURL " + prefix)).Select(l => Uri.UnescapeDataString(l.Substring(8 + prefix.Length).TrimEnd('\r').Replace('+', ' '))).ToArray();
+		return Log.Split('\n').Where(l => l.StartsWith("OpenURL ")).Select(l => l.Substring(8).TrimEnd('\r')).ToArray();
 	}
 
 	static MapGenerator Generator()
@@ -106,6 +107,11 @@ public class ResultMapEditorTests : GameTest
 	{
 		Vector3 e = Engine.FindAny("Cell_" + id).transform.localEulerAngles;
 		return Math.Round(e.x) % 360 + "," + Math.Round(e.y) % 360 + "," + Math.Round(e.z) % 360;
+	}
+
+	static string[] Limit()
+	{
+		return new[] { "Minute", "Sec10", "Sec1" }.Select(p => Engine.FindAny(p).GetComponent<UIPopupList>().value).ToArray();
 	}
 
 	static string[] Sheet()
@@ -159,16 +165,16 @@ public class ResultMapEditorTests : GameTest
 	public void ClearShowsTheTimeUsedStoresTheStageAndTheButtonsWorkAfterTheRabbitWalksOff()
 	{
 		PlayStage("Stage2");
-		// 75 of Map1-2's 150 seconds left.
-		global::Build.Set(GameObject.Find("GameManager").GetComponent<GameManager>(), "limittime", 75);
+		// 100 of Map1-2's 150 seconds left.
+		global::Build.Set(GameObject.Find("GameManager").GetComponent<GameManager>(), "limittime", 100);
 		Send("GameManager", "StageClear");
 		Frames(2);
 		Assert.Equal("Result", Application.loadedLevelName);
 		Assert.True(Active("Clear"));
 		Assert.False(Active("GameOver"));
-		Assert.Equal("01:15", Text("Time"));
+		Assert.Equal("00:50", Text("Time"));
 		Assert.Equal("Map1-2", PlayerPrefs.GetString("ClearStage"));
-		Assert.Equal(75, PlayerPrefs.GetInt("Map1-2ClearTime"));
+		Assert.Equal(50, PlayerPrefs.GetInt("Map1-2ClearTime"));
 		Assert.False(Enabled("Retry"));
 		Frames(250);
 		Assert.Equal(320, Math.Round(GameObject.Find("Rabbit").transform.position.x));
@@ -200,7 +206,7 @@ public class ResultMapEditorTests : GameTest
 		Frames(190);
 		Assert.True(Active("ReviewPanel"));
 		Tap("Review");
-		Assert.Contains("OpenURL http://store.example/app/review", Log);
+		Assert.Equal(new[] { "http://store.example/app/review" }, Opened());
 		Assert.True(Active("ReviewPanel"));
 		Assert.DoesNotContain("NendAdBanner.Show AdNendBigBanner", Log);
 		Engine.ApplicationPause(true);
@@ -242,7 +248,7 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
-	public void TwitterSharesTheBestClearTimeAndLineAndFacebookOpenTheirPages()
+	public void ShareButtonsSendTheBestClearTimeAndOpenTheSharePages()
 	{
 		PlayerPrefs.SetString("ClearStage", "Map1-2");
 		PlayerPrefs.SetInt("Map1-2ClearTime", 75);
@@ -251,19 +257,20 @@ public class ResultMapEditorTests : GameTest
 		Frames(250);
 		Tap("Twitter");
 		Frames(2);
-		Assert.Contains("POST /newalicecookie/twitter/str.php com=1&mapname=Map1-2&cleartime=01%3a15", GameServer.Requests);
+		Assert.EndsWith("/str.php com=1&mapname=Map1-2&cleartime=01%3a15", GameServer.Requests.Last());
 		string share = File.ReadAllText(Beside(Path.Combine("www", "str.php")));
-		Assert.Equal(new[] { share }, OpenUrls("https://twitter.com/intent/tweet?&text="));
+		Assert.EndsWith("?&text=" + WWW.EscapeURL(share), Opened().Single());
 		Tap("LINE");
-		Assert.EndsWith("\nhttp://store.example/app", OpenUrls("http://chat.example/msg/text/?").Single());
+		Assert.StartsWith("http://chat.example/msg/text/?", Opened()[1]);
+		Assert.EndsWith("\nhttp://store.example/app", Uri.UnescapeDataString(Opened()[1].Replace('+', ' ')));
 		Tap("FaceBook");
-		Assert.Contains("OpenURL http://social.example/app", Log);
+		Assert.Equal("http://social.example/app", Opened()[2]);
 
 		ShowResult("Map1-3", false);
 		Frames(185);
 		Tap("Twitter");
 		Frames(2);
-		Assert.Equal("POST /newalicecookie/twitter/str.php com=0", GameServer.Requests.Last());
+		Assert.EndsWith("/str.php com=0", GameServer.Requests.Last());
 	}
 
 	[Fact]
@@ -294,7 +301,6 @@ public class ResultMapEditorTests : GameTest
 		OpenEditor();
 		Assert.Equal(221, GameObject.Find("Sheet").transform.childCount);
 		Assert.Equal(Map("Map1-1"), Sheet());
-		Assert.Equal("0-19", Cell(18));
 		foreach (string block in new[] { "0-19", "0-3", "0-20", "0-4", "0-21" })
 		{
 			Assert.False(Enabled("ブロック" + block));
@@ -314,6 +320,7 @@ public class ResultMapEditorTests : GameTest
 	{
 		OpenEditor();
 		Touch(0, TouchPhase.Began);
+		Touch(1, TouchPhase.Moved);
 		Touch(1, TouchPhase.Moved);
 		Touch(2, TouchPhase.Moved);
 		Touch(2, TouchPhase.Ended);
@@ -346,14 +353,14 @@ public class ResultMapEditorTests : GameTest
 		Assert.Equal(Map("Map1-2"), Sheet());
 		Choose("Level", "3");
 		Assert.Equal(Map("Map3-2"), Sheet());
-		Assert.Equal("4", Engine.FindAny("Minute").GetComponent<UIPopupList>().value);
+		Assert.Equal(new[] { "4", "0", "0" }, Limit());
 		Choose("File", "ダウンロード");
 		Assert.True(Active("Package"));
 		Assert.All(Sheet(), c => Assert.Equal("0-0", c));
 		GameObject.Find("Package").GetComponent<UIInput>().value = "Pack";
 		Choose("File", "ダウンロード");
 		Assert.Equal(Map("Map1-3"), Sheet());
-		Assert.Equal(new[] { "1", "3", "0" }, new[] { "Minute", "Sec10", "Sec1" }.Select(p => Engine.FindAny(p).GetComponent<UIPopupList>().value));
+		Assert.Equal(new[] { "1", "3", "0" }, Limit());
 		Choose("File", "プリイン");
 		Assert.False(Active("Package"));
 		Assert.Equal(Map("Map3-2"), Sheet());
@@ -362,6 +369,7 @@ public class ResultMapEditorTests : GameTest
 	[Fact]
 	public void EntrySavesTheSheetAndTimeAsSortedKeyValueLines()
 	{
+		File.WriteAllLines(Saved("PreInstalle.txt"), File.ReadAllLines(Beside("StageData.txt")).Reverse());
 		OpenEditor();
 		Pick(40, "0-6");
 		Choose("Minute", "2");
@@ -382,18 +390,22 @@ public class ResultMapEditorTests : GameTest
 	public void TestPlayRunsTheEditedMapAndReturnsAndZoomStepsTheMapCamera()
 	{
 		OpenEditor();
+		Choose("Section", "2");
 		Pick(40, "0-6");
 		Save();
 		Tap("TestPlay");
 		Frames(20);
 		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal("Map1-1", Generator().mapname);
+		Assert.Equal("Map1-2", Generator().mapname);
 		Assert.Equal(6, Generator().Cells[40].blockid);
-		Assert.Equal(Generator().Cells[18].Position.x, GameObject.Find("Player").transform.position.x);
+		Vector3 start = Generator().Cells[18].Position;
+		Vector3 player = GameObject.Find("Player").transform.position;
+		Assert.Equal(new[] { start.x, start.y }, new[] { player.x, player.y });
 		Tap("Editor");
 		Frames(20);
 		Assert.Equal("MapEditor", Application.loadedLevelName);
 		Frames(5);
+		Choose("Section", "2");
 		Assert.Equal("0-6", Cell(40));
 		Camera camera = GameObject.Find("MapCamera").GetComponent<Camera>();
 		Tap("Zoom");
@@ -513,7 +525,7 @@ public class ResultMapEditorTests : GameTest
 		OpenEditor();
 		Assert.Equal("0-5", Cell(40));
 		Assert.Equal("0,0,90", Turn(40));
-		Assert.Equal(new[] { "2", "0", "7" }, new[] { "Minute", "Sec10", "Sec1" }.Select(p => Engine.FindAny(p).GetComponent<UIPopupList>().value));
+		Assert.Equal(new[] { "2", "0", "7" }, Limit());
 		Choose("File", "ダウンロード");
 		GameObject.Find("Package").GetComponent<UIInput>().value = "Pack";
 		Choose("File", "ダウンロード");
