@@ -69,32 +69,6 @@ public class AdsAndHelpersTests : GameTest
 		PlayerPrefs.SetString("adEnable", "adon");
 	}
 
-	static void TitleToStageSelect()
-	{
-		Engine.LoadScene("Title");
-		Frames(6);
-		Tap("Logo");
-		Frames(40);
-	}
-
-	static void Restart()
-	{
-		PlayerPrefs.Save();
-		Engine.Reset();
-		Session.AllDelete();
-		((IDictionary)typeof(DataFile).GetField("mapinfo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		Engine.LoadScene("Title");
-	}
-
-	// What StageSelect leaves for the Game scene.
-	static void Play(string map)
-	{
-		DataFile.StageDL(new TextAsset(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(TitleScene).Assembly.Location), "StageData.txt"))));
-		Session.SetString("Package", "STAGE" + map.Substring(3));
-		Session.SetString("MapName", map);
-		Engine.LoadScene("Game");
-	}
-
 	// What GameManager leaves for the Result scene.
 	static void ShowResult(string map)
 	{
@@ -173,7 +147,7 @@ public class AdsAndHelpersTests : GameTest
 		SeenBefore();
 		PlayerPrefs.SetString("BannerMode", "imobile");
 		PlayerPrefs.SetString("IconadMode", "webview");
-		Play("Map1-1");
+		Stage("Map1-1");
 		Frames(1);
 		Assert.Contains("AdManager__imobile_Banner_ON", Log);
 		Assert.Null(Engine.FindAny("NendAdBanner"));
@@ -590,7 +564,7 @@ public class AdsAndHelpersTests : GameTest
 		PlayerPrefs.SetString("BannerMode", "imobile");
 		PlayerPrefs.SetString("IconadMode", "webview");
 		PlayerPrefs.SetString("WallMode", "adcrops");
-		Play("Map1-1");
+		Stage("Map1-1");
 		Frames(30);
 		Tap("Pause");
 		Assert.NotNull(GameObject.Find("NendAdBanner"));
@@ -646,7 +620,7 @@ public class AdsAndHelpersTests : GameTest
 		SeenBefore();
 		PlayerPrefs.SetString("BannerMode", "imobile");
 		PlayerPrefs.SetString("IconadMode", "imobile");
-		Play("Map1-1");
+		Stage("Map1-1");
 		Assert.Contains("imobilePlugin.Init(\"1\", \"2\", \"2\")", Log);
 		Assert.Contains("iMobile.createIMobileAdIconView_Android(2, 2, 128, 208, 64, 64, ", Log);
 		Assert.Equal("imobicon", GameObject.Find("AdIconPos").tag);

@@ -27,9 +27,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_PORT", Port.ToString());
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "gametest", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Engine.DataPath);
-		Engine.Reset();
-		Session.AllDelete();
-		((IDictionary)typeof(DataFile).GetField("mapinfo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		Fresh();
 		PauseManager.Pause = false;
 		GameServer.Requests.Clear();
 		Scenes.Register(false);
@@ -37,6 +35,45 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected string Log { get { return log.ToString(); } }
+
+	// A new process: no objects and empty in-memory stores.
+	static void Fresh()
+	{
+		Engine.Reset();
+		Session.AllDelete();
+		((IDictionary)typeof(DataFile).GetField("mapinfo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	// The app quits (the engine saves PlayerPrefs then) and starts again on the same data folder.
+	protected static void Restart()
+	{
+		PlayerPrefs.Save();
+		Fresh();
+		Engine.LoadScene("Title");
+	}
+
+	// The built-in stage data that Title's TextAsset holds, beside the assemblies.
+	protected static readonly string BuiltIn = Path.Combine(Path.GetDirectoryName(typeof(TitleScene).Assembly.Location), "StageData.txt");
+
+	// A stage of the built-in data, loaded as Title loads it, started as StageSelect starts it.
+	protected static void Stage(string map)
+	{
+		if (DataFile.GetData("Map1-1") == string.Empty)
+		{
+			DataFile.StageDL(new TextAsset(File.ReadAllText(BuiltIn)));
+		}
+		Session.SetString("Package", "STAGE" + map.Substring(3));
+		Session.SetString("MapName", map);
+		Engine.LoadScene("Game");
+	}
+
+	protected static void TitleToStageSelect()
+	{
+		Engine.LoadScene("Title");
+		Frames(6);
+		Tap("Logo");
+		Frames(40);
+	}
 
 	protected static void Frames(int n)
 	{

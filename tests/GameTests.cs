@@ -11,21 +11,6 @@ using Xunit;
 /// </summary>
 public class GameTests : GameTest
 {
-	// The built-in stage data that Title's TextAsset holds.
-	static readonly string BuiltIn = Path.Combine(Path.GetDirectoryName(typeof(GameTests).Assembly.Location), "StageData.txt");
-
-	// A stage of the built-in data, loaded as Title loads it, started as StageSelect starts it.
-	static void Stage(string map, string package = "STAGE1-1")
-	{
-		if (DataFile.GetData("Map1-1") == string.Empty)
-		{
-			DataFile.StageDL(new TextAsset(File.ReadAllText(BuiltIn)));
-		}
-		Session.SetString("Package", package);
-		Session.SetString("MapName", map);
-		Engine.LoadScene("Game");
-	}
-
 	// A map of our own, Map9-1: the floor row of hard blocks, the player's start in column 1 of
 	// row 1 and the given "index:entry" cells (index = row * 17 + column).
 	static void Custom(params string[] cells)
@@ -143,7 +128,7 @@ public class GameTests : GameTest
 		Assert.True(Engine.FindAny("Tutorial").renderer.enabled);
 		Assert.Equal(120, Session.GetInt("Map1-1LimitTime"));
 
-		Stage("Map1-3", "STAGE1-3");
+		Stage("Map1-3");
 		Frames(1);
 		Assert.Equal("背景03", Sprite("Frame"));
 		Assert.False(Engine.FindAny("Tutorial").renderer.enabled);
@@ -225,7 +210,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void CellsRunEachFrameTheBirdCracksTheCookieAndTurnsAndTheSpawnerSendsACard()
 	{
-		Stage("Map2-1", "STAGE2-1");
+		Stage("Map2-1");
 		Play();
 		Assert.InRange(XY("Bird")[0], -75, -70);
 		Frames(20);
@@ -408,7 +393,7 @@ public class GameTests : GameTest
 	{
 		string own = string.Join(",", Enumerable.Range(0, 221).Select(i => i == 20 ? "0-19-0-0-0" : "0-1-0-0-0"));
 		File.WriteAllText(Path.Combine(Engine.DataPath, "PreInstalle.txt"), File.ReadAllText(BuiltIn).TrimEnd('\n') + "\nMap7-2=" + own + "\nMap7-2Time=90\n");
-		Stage("Map7-2", "STAGE7-2");
+		Stage("Map7-2");
 		Frames(1);
 		Assert.Equal("Map7-2", Generator().mapname);
 		Assert.Equal(90, Generator().limittime);
@@ -416,7 +401,7 @@ public class GameTests : GameTest
 		Assert.Equal(new[] { -160.0, -112.0 }, XY("Player"));
 		Assert.Equal("背景02", Sprite("Frame"));
 
-		Stage("Map8-3", "STAGE8-3");
+		Stage("Map8-3");
 		Frames(1);
 		Assert.Equal("Map1-1", Generator().mapname);
 		Assert.Equal(120, Generator().limittime);

@@ -16,9 +16,9 @@ public class ResultMapEditorTests : GameTest
 		return Path.Combine(Path.GetDirectoryName(typeof(TitleScene).Assembly.Location), name);
 	}
 
-	static string BuiltIn(string key)
+	static string BuiltInData(string key)
 	{
-		return File.ReadAllLines(Beside("StageData.txt")).Single(l => l.StartsWith(key + "=")).Substring(key.Length + 1);
+		return File.ReadAllLines(BuiltIn).Single(l => l.StartsWith(key + "=")).Substring(key.Length + 1);
 	}
 
 	static string Saved(string name)
@@ -86,7 +86,7 @@ public class ResultMapEditorTests : GameTest
 	{
 		if (!File.Exists(Saved("PreInstalle.txt")))
 		{
-			File.Copy(Beside("StageData.txt"), Saved("PreInstalle.txt"));
+			File.Copy(BuiltIn, Saved("PreInstalle.txt"));
 		}
 		Scenes.Register(true);
 		Engine.LoadScene("MapEditor");
@@ -345,7 +345,7 @@ public class ResultMapEditorTests : GameTest
 	[Fact]
 	public void TimeFileLevelAndSectionSwitchTheLoadedMap()
 	{
-		File.WriteAllText(Saved("DownLoad.txt"), "Pack3-2=" + BuiltIn("Map1-3") + "\nPack3-2Time=90\n");
+		File.WriteAllText(Saved("DownLoad.txt"), "Pack3-2=" + BuiltInData("Map1-3") + "\nPack3-2Time=90\n");
 		OpenEditor();
 		Choose("Minute", "2");
 		Assert.True(Active("Tab"));
@@ -369,7 +369,7 @@ public class ResultMapEditorTests : GameTest
 	[Fact]
 	public void EntrySavesTheSheetAndTimeAsSortedKeyValueLines()
 	{
-		File.WriteAllLines(Saved("PreInstalle.txt"), File.ReadAllLines(Beside("StageData.txt")).Reverse());
+		File.WriteAllLines(Saved("PreInstalle.txt"), File.ReadAllLines(BuiltIn).Reverse());
 		OpenEditor();
 		Pick(40, "0-6");
 		Choose("Minute", "2");
@@ -380,10 +380,10 @@ public class ResultMapEditorTests : GameTest
 		Frames(70);
 		Assert.Contains("File->", Log);
 		string[] lines = File.ReadAllLines(Saved("PreInstalle.txt"));
-		Assert.Equal(File.ReadAllLines(Beside("StageData.txt")).Select(l => l.Split('=')[0]), lines.Select(l => l.Split('=')[0]));
+		Assert.Equal(File.ReadAllLines(BuiltIn).Select(l => l.Split('=')[0]), lines.Select(l => l.Split('=')[0]));
 		Assert.Contains("Map1-1Time=154", lines);
 		Assert.Equal("0-6-0-0-0", lines[0].Substring(7).Split(',')[40]);
-		Assert.Equal(File.ReadAllLines(Beside("StageData.txt")).Skip(2), lines.Skip(2));
+		Assert.Equal(File.ReadAllLines(BuiltIn).Skip(2), lines.Skip(2));
 	}
 
 	[Fact]

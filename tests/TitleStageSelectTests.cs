@@ -24,24 +24,6 @@ public class TitleStageSelectTests : GameTest
 		PlayerPrefs.SetInt("actadRate", 1);
 	}
 
-	static void TitleToStageSelect()
-	{
-		Engine.LoadScene("Title");
-		Frames(6);
-		Tap("Logo");
-		Frames(40);
-	}
-
-	// The app quits (the engine saves PlayerPrefs then) and starts again on the same data folder.
-	static void Restart()
-	{
-		PlayerPrefs.Save();
-		Engine.Reset();
-		Session.AllDelete();
-		((IDictionary)typeof(DataFile).GetField("mapinfo", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		Engine.LoadScene("Title");
-	}
-
 	static void StorePack(int id, string package, string name)
 	{
 		string ids = PlayerPrefs.GetString("PackageID", string.Empty);
