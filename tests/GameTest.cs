@@ -92,6 +92,8 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		Engine.Reset();
 		Console.SetOut(console);
+		Directory.Delete(Engine.DataPath, true);
 	}
 }
