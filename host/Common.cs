@@ -48,6 +48,24 @@ public static class Common
 		return camera;
 	}
 
+	// The button panel under the picture; ObjectPositionChange keeps the two clear of the banner.
+	public static GameObject Layout(Camera camera, GameObject layout, tk2dSprite bg, GameObject parent)
+	{
+		GameObject panel = Build.Make("Buttons", parent, 0, -380);
+		panel.AddComponent<UIPanel>().height = 200;
+		// The panel's position is its lower edge, where ObjectPositionChange puts it.
+		ObjectPositionChange position = layout.AddComponent<ObjectPositionChange>();
+		position.view_camera = camera;
+		position.ui_camera = camera;
+		position.bg = bg;
+		position.buttonbg = Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
+		position.button = panel.transform;
+		position.deco = new ObjectPositionChange.Decoration();
+		position.deco.top = Build.Sprite("DecoTop", null, 0, 440, 640, 80).gameObject;
+		position.deco.bottom = Build.Sprite("DecoBottom", null, 0, -440, 640, 80).gameObject;
+		return panel;
+	}
+
 	// AdManager turns on the slots the scene's code shows: the banner everywhere but the editor,
 	// the icon in Game (pause), the big banner in Result.
 	static void Ad(string scene)

@@ -48,10 +48,7 @@ public static class StageSelectScene
 		GameObject clearflag = global::Build.Sprite("ClearFlag", null, 0, 0, 64, 64).gameObject;
 		stageselect.clearflag = global::Build.Prefab(clearflag);
 
-		GameObject panel = global::Build.Make("Buttons", ui, 0, -380);
-		panel.AddComponent<UIPanel>().height = 200;
-		// The panel's position is its lower edge, where ObjectPositionChange puts it.
-		tk2dSprite buttonbg = global::Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
+		GameObject panel = Common.Layout(camera, layout, bg, ui);
 		UIButton prev = global::Build.Button("Prev", panel, stageselect.OnClickPrev);
 		prev.transform.localPosition = new Vector3(-200, 140, 0);
 		UIButton next = global::Build.Button("Next", panel, stageselect.OnClickNext);
@@ -61,16 +58,6 @@ public static class StageSelectScene
 		UIButton actadbutton = global::Build.Button("ActAdButton", panel, null);
 		actadbutton.transform.localPosition = new Vector3(0, 60, 0);
 		actadbutton.onClick.Add(new EventDelegate(() => stageselect.OnActDisplay(actadbutton)));
-
-		ObjectPositionChange position = layout.AddComponent<ObjectPositionChange>();
-		position.view_camera = camera;
-		position.ui_camera = camera;
-		position.bg = bg;
-		position.buttonbg = buttonbg;
-		position.button = panel.transform;
-		position.deco = new ObjectPositionChange.Decoration();
-		position.deco.top = global::Build.Sprite("DecoTop", null, 0, 440, 640, 80).gameObject;
-		position.deco.bottom = global::Build.Sprite("DecoBottom", null, 0, -440, 640, 80).gameObject;
 
 		// The pack download button and the offer wall button in the lower corners, lifted above
 		// the banner.

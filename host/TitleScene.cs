@@ -31,20 +31,7 @@ public static class TitleScene
 		title.logo.collider.enabled = false;
 		title.tap_start = global::Build.Sprite("TapStart", layout, 0, 150, 300, 50);
 
-		GameObject panel = global::Build.Make("Buttons", null, 0, -380);
-		panel.AddComponent<UIPanel>().height = 200;
-		// The panel's position is its lower edge, where ObjectPositionChange puts it.
-		tk2dSprite buttonbg = global::Build.Sprite("ButtonBG", panel, 0, 100, 640, 200);
-
-		ObjectPositionChange position = layout.AddComponent<ObjectPositionChange>();
-		position.view_camera = camera;
-		position.ui_camera = camera;
-		position.bg = bg;
-		position.buttonbg = buttonbg;
-		position.button = panel.transform;
-		position.deco = new ObjectPositionChange.Decoration();
-		position.deco.top = global::Build.Sprite("DecoTop", null, 0, 440, 640, 80).gameObject;
-		position.deco.bottom = global::Build.Sprite("DecoBottom", null, 0, -440, 640, 80).gameObject;
+		Common.Layout(camera, layout, bg, null);
 
 		// The opening scrolls up over the screen until its last panel passes the logo.
 		GameObject opening = global::Build.Make("Opening");
