@@ -66,6 +66,27 @@ public static class Common
 		return panel;
 	}
 
+	// The full-screen ad view: its frame waits inactive; its close button runs the given actions.
+	public static ActAd ActAd(AdManager admanager, params EventDelegate.Callback[] close)
+	{
+		GameObject obj = Build.Make("ActAd");
+		ActAd actad = obj.AddComponent<ActAd>();
+		actad.admanager = admanager;
+		GameObject view = Build.Make("ActWebView", obj);
+		view.AddComponent<Renderer>().size = new Vector3(560, 800, 0);
+		actad.actwebview = view.AddComponent<ActWebView>();
+
+		actad.frame = Build.Sprite("Frame", obj, 0, 0, 600, 900).gameObject;
+		UIButton button = Build.Button("Close", actad.frame, null);
+		button.transform.localPosition = new Vector3(0, -420, 0);
+		foreach (EventDelegate.Callback action in close)
+		{
+			button.onClick.Add(new EventDelegate(action));
+		}
+		actad.frame.SetActive(false);
+		return actad;
+	}
+
 	// AdManager turns on the slots the scene's code shows: the banner everywhere but the editor,
 	// the icon in Game (pause), the big banner in Result.
 	static void Ad(string scene)

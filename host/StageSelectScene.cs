@@ -78,7 +78,7 @@ public static class StageSelectScene
 		bannerup.obj = bottom.transform;
 		bannerup.margin = new Vector3(0, 40, 0);
 
-		stageselect.actad = MakeActAd(admanager, stageselect, actadbutton);
+		stageselect.actad = Common.ActAd(admanager, () => stageselect.OnActClose(actadbutton));
 		DownLoader(camera, stageselect, new UIButton[] { moregamebutton, actadbutton });
 	}
 
@@ -94,25 +94,6 @@ public static class StageSelectScene
 			global::Build.Box(button.gameObject, 120, 120);
 		}
 		return page;
-	}
-
-	// The full-screen ad view: the ActAd button opens it, its close button ends it and gives the
-	// ActAd button back.
-	static ActAd MakeActAd(AdManager admanager, StageSelect stageselect, UIButton opener)
-	{
-		GameObject obj = global::Build.Make("ActAd");
-		ActAd actad = obj.AddComponent<ActAd>();
-		actad.admanager = admanager;
-		GameObject view = global::Build.Make("ActWebView", obj);
-		view.AddComponent<Renderer>().size = new Vector3(560, 800, 0);
-		actad.actwebview = view.AddComponent<ActWebView>();
-
-		actad.frame = global::Build.Sprite("Frame", obj, 0, 0, 600, 900).gameObject;
-		UIButton close = global::Build.Button("Close", actad.frame, null);
-		close.transform.localPosition = new Vector3(0, -420, 0);
-		close.onClick.Add(new EventDelegate(() => stageselect.OnActClose(opener)));
-		actad.frame.SetActive(false);
-		return actad;
 	}
 
 	// The pack download page (a web view under a top bar) and the notice shown after a download.

@@ -48,29 +48,9 @@ public static class TitleScene
 		title.skip.isEnabled = false;
 		opening.SetActive(false);
 
-		title.actad = MakeActAd(admanager, title);
+		title.actad = Common.ActAd(admanager, () => title.actad.Close(), title.ActAdClose, title.OnTitleCollider);
 		global::Build.Set(title, "button", new UIButton[0]);
 
 		global::Build.Make("InatalCheck").AddComponent<InatalCheck>();
-	}
-
-	// The full-screen ad view: its frame waits inactive; the close button ends it and gives the
-	// logo back its tap.
-	static ActAd MakeActAd(AdManager admanager, Title title)
-	{
-		GameObject obj = global::Build.Make("ActAd");
-		ActAd actad = obj.AddComponent<ActAd>();
-		actad.admanager = admanager;
-		GameObject view = global::Build.Make("ActWebView", obj);
-		view.AddComponent<Renderer>().size = new Vector3(560, 800, 0);
-		actad.actwebview = view.AddComponent<ActWebView>();
-
-		actad.frame = global::Build.Sprite("Frame", obj, 0, 0, 600, 900).gameObject;
-		UIButton close = global::Build.Button("Close", actad.frame, actad.Close);
-		close.transform.localPosition = new Vector3(0, -420, 0);
-		close.onClick.Add(new EventDelegate(title.ActAdClose));
-		close.onClick.Add(new EventDelegate(title.OnTitleCollider));
-		actad.frame.SetActive(false);
-		return actad;
 	}
 }
