@@ -215,7 +215,8 @@ public static class Blocks
 		card.spriteName = "ブロック0-15_0";
 		card.gameObject.tag = "Enemy";
 		card.gameObject.layer = EnemyLayer;
-		Build.Box(card.gameObject, 32, 32, true);
+		// A solid box: it holds the card up on the floor until the card switches it off to vanish.
+		Build.Box(card.gameObject);
 		card.gameObject.AddComponent<Rigidbody>();
 		tk2dSpriteAnimator animator = Build.Animator(card.gameObject,
 			Build.Clip("ブロック0-15", 4, null, true),

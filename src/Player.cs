@@ -22,6 +22,9 @@ public class Player : MonoBehaviour
 
 	private bool end;
 
+	// Set once GameManager's run list runs the player, that is once play has started.
+	private bool run;
+
 	public void Init()
 	{
 		game_manager = Singleton<GameManager>.Instance;
@@ -32,6 +35,7 @@ public class Player : MonoBehaviour
 
 	private void Run()
 	{
+		run = true;
 		if (walk)
 		{
 			transform.position += dir * Time.deltaTime * speed;
@@ -45,7 +49,7 @@ public class Player : MonoBehaviour
 	private void OnButtonDown(GameObject button)
 	{
 		// The controls act only while the stage runs.
-		if (PauseManager.Pause)
+		if (!run || PauseManager.Pause)
 		{
 			return;
 		}
@@ -131,7 +135,7 @@ public class Player : MonoBehaviour
 			other.SendMessage("GetPocketWatch", SendMessageOptions.DontRequireReceiver);
 			pocketwatch = true;
 		}
-		else if (other == map_manager.Goal && pocketwatch)
+		else if (other == map_manager.Goal && other.tag == "Goal" && pocketwatch)
 		{
 			End("StageClear");
 		}

@@ -208,7 +208,61 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
-	public void CellsRunEachFrameTheBirdCracksTheCookieAndTurnsAndTheSpawnerSendsACard()
+	public void JumpRisesAboutOneCellAndLandsBackOnTheRowAndARampLaunchesAsHigh()
+	{
+		// A jump ramp in the floor two cells right of the start.
+		Custom("3:0-5-0-0-0");
+		Play();
+		Push("Jump");
+		Frames(190);
+		Assert.Equal(new[] { -224.0, -64.3 }, XY("Player"));
+		Frames(190);
+		Assert.Equal(new[] { -224.0, -112.0 }, XY("Player"));
+		Press("Right");
+		Frames(221);
+		Assert.Equal(-64.3, XY("Player")[1]);
+		Frames(240);
+		Assert.Equal(new[] { 256.0, -112.0 }, XY("Player"));
+	}
+
+	[Fact]
+	public void BlocksStopTheWalkACookieCanBeJumpedOntoAndWalkingOffItsEdgeFalls()
+	{
+		// A hard block two cells right of the start.
+		Custom("20:0-1-0-0-0");
+		Play();
+		Walk("Right", 60);
+		Assert.Equal(new[] { -192.0, -112.0 }, XY("Player"));
+		Push("Left");
+		Push("Magic");
+		Walk("Left", 40);
+		Assert.Equal(new[] { -192.0, -112.0 }, XY("Player"));
+		Push("Jump");
+		Frames(90);
+		Walk("Left", 31);
+		Frames(270);
+		Assert.Equal(new[] { -225.1, -80.0 }, XY("Player"));
+		Walk("Left", 60);
+		Frames(160);
+		Assert.Equal(new[] { -256.0, -112.0 }, XY("Player"));
+	}
+
+	[Fact]
+	public void ControlsWaitForPlayAlsoAfterAPauseDuringTheStartAnimation()
+	{
+		Stage("Map1-1");
+		Frames(60);
+		Tap("Pause");
+		Tap("Resume");
+		Push("Magic");
+		Press("Right");
+		Play();
+		Assert.Equal("Empty", Generator().Cells[19].tag);
+		Assert.Equal(new[] { -224.0, -112.0 }, XY("Player"));
+	}
+
+	[Fact]
+	public void CellsRunEachFrameTheBirdCracksTheCookieAndTurns()
 	{
 		Stage("Map2-1");
 		Play();
@@ -221,10 +275,30 @@ public class GameTests : GameTest
 		double stop = XY("Bird")[0];
 		Frames(60);
 		Assert.True(XY("Bird")[0] > stop + 10);
-		Assert.Null(Engine.FindAny("Trump"));
-		Frames(130);
-		Assert.Equal(new[] { 161.0, -111.0 }, XY("Trump"));
-		Assert.Equal("ブロック0-15_0", Sprite("Trump"));
+	}
+
+	[Fact]
+	public void TheSpawnerSendsACardThatLandsWalksTurnsAtWallsAndVanishesAfterEightSeconds()
+	{
+		// The spawner right of the middle, a hard block three cells to its left.
+		Custom("30:0-15-0-0-0", "27:0-1-0-0-0");
+		Play();
+		Frames(169);
+		GameObject card = Engine.FindAny("Trump");
+		EnemyTrump trump = card.GetComponent<EnemyTrump>();
+		Assert.Equal(new[] { 161.0, -111.0 }, XY(card.transform));
+		Assert.Equal("ブロック0-15_0", Sprite(card));
+		Frames(30);
+		Assert.Equal(new[] { 148.5, -112.0 }, XY(card.transform));
+		Frames(30);
+		Assert.Equal(Vector3.right, trump.dir);
+		Assert.Equal(new[] { 118.5, -112.0 }, XY(card.transform));
+		Frames(60);
+		Assert.Equal(Vector3.left, trump.dir);
+		Frames(360);
+		Assert.StartsWith("ブロック0-15消失", Sprite(card));
+		Frames(20);
+		Assert.True(card == null);
 	}
 
 	[Fact]
@@ -471,13 +545,39 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
-	public void WarpSendsThePlayerToTheOtherWarp()
+	public void WarpSendsThePlayerToTheOtherWarpWhereItStaysUntilItWalksInAgain()
 	{
-		Custom("20:0-9-0-0-0", "95:0-9-0-0-0");
+		Custom("20:0-9-0-0-0", "30:0-9-0-0-0");
 		Play();
+		Walk("Right", 30);
+		Assert.Equal(new[] { -192.0, -112.0 }, XY("Player"));
+		Walk("Right", 1);
+		Assert.Equal(new[] { 160.0, -112.0 }, XY("Player"));
+		Frames(1);
+		Assert.Equal(new[] { 160.0, -112.0 }, XY("Player"));
+		Frames(30);
+		Assert.Equal(new[] { 160.0, -112.0 }, XY("Player"));
+		Walk("Left", 31);
+		Walk("Right", 2);
+		Frames(30);
+		Assert.Equal(new[] { -160.0, -112.0 }, XY("Player"));
+	}
+
+	[Fact]
+	public void GoalUnderACookieClearsOnlyOnceTheCookieIsBroken()
+	{
+		Custom("20:0-3-0-0-0", "23:0-21-0-0-0");
+		Play();
+		Walk("Right", 120);
+		Frames(30);
+		Assert.Equal(new[] { -96.0, -112.0 }, XY("Player"));
+		Assert.Equal("Game", Application.loadedLevelName);
+		Push("Magic");
+		Push("Magic");
+		Frames(30);
 		Press("Right");
-		Frames(31);
-		Assert.Equal(new[] { 64.0, 16.0 }, XY("Player"));
+		Frames(30);
+		Assert.Equal("Result", Application.loadedLevelName);
 	}
 
 	[Fact]

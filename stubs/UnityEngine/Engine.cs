@@ -14,6 +14,8 @@ namespace UnityEngine
 		public static int ScreenWidth = 640, ScreenHeight = 960;
 
 		internal const float FrameTime = 1f / 60f;
+		// Boxes closer than this touch without overlapping.
+		const float Slop = 0.01f;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static bool building;
 		internal static double time, realtime, levelLoadTime;
@@ -523,11 +525,14 @@ namespace UnityEngine
 			invokes.Add(new InvokeTimer { owner = owner, method = method, at = time + delay });
 		}
 
-		// ---- physics contacts ----
+		// ---- physics: motion and contacts ----
 
+		// Bodies move first; then a pair of boxes with a body between them touches: a trigger pair
+		// when the boxes overlap, a solid pair also when one rests against the other.
 		static void Contacts()
 		{
 			List<Collider> all = new List<Collider>();
+			List<Rigidbody> moving = new List<Rigidbody>();
 			foreach (GameObject go in objects) {
 				if (go.destroyed || !go.activeInHierarchy)
 					continue;
@@ -535,26 +540,37 @@ namespace UnityEngine
 					Collider col = c as Collider;
 					if (col != null && col.enabled)
 						all.Add(col);
+					if (c is Rigidbody)
+						moving.Add((Rigidbody)c);
 				}
 			}
 			Dictionary<long, Contact> now = new Dictionary<long, Contact>();
 			Rigidbody[] bodies = new Rigidbody[all.Count];
 			Bounds[] boxes = new Bounds[all.Count];
-			for (int i = 0; i < all.Count; i++) {
+			for (int i = 0; i < all.Count; i++)
 				bodies[i] = all[i].attachedRigidbody;
+			foreach (Rigidbody rb in moving)
+				Move(rb, all, bodies);
+			for (int i = 0; i < all.Count; i++)
 				boxes[i] = all[i].bounds;
-			}
 			for (int i = 0; i < all.Count; i++) {
 				Rigidbody ra = bodies[i];
 				for (int j = i + 1; j < all.Count; j++) {
 					Rigidbody rb = bodies[j];
 					if ((object)ra == null && (object)rb == null || (object)ra == rb)
 						continue;
-					if (!boxes[i].Intersects(boxes[j]))
-						continue;
 					Collider a = all[i], b = all[j];
+					bool trigger = a.isTrigger || b.isTrigger;
+					float[] o = Overlap(boxes[i], boxes[j]);
+					int touching = 0;
+					foreach (float d in o) {
+						if (d <= Slop)
+							touching++;
+					}
+					if (Math.Min(o[0], Math.Min(o[1], o[2])) < -Slop || touching > (trigger ? 0 : 1))
+						continue;
 					long key = Key(a, b);
-					Contact c = new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger };
+					Contact c = new Contact { a = a, b = b, trigger = trigger };
 					now[key] = c;
 					Contact old;
 					if (!contacts.TryGetValue(key, out old)) {
@@ -572,6 +588,63 @@ namespace UnityEngine
 					ContactMessage(kv.Value, kv.Value.trigger ? "OnTriggerExit" : "OnCollisionExit");
 			}
 			contacts = now;
+		}
+
+		// A body that is not kinematic, in scaled time: gravity, its velocity on the axes its
+		// constraints leave free and its spin about z; then it is pushed out of each solid box it
+		// overlaps, along the free axis of least overlap, and loses its velocity on that axis.
+		static void Move(Rigidbody rb, List<Collider> all, Rigidbody[] bodies)
+		{
+			float dt = FrameTime * timeScale;
+			if (rb.isKinematic || dt <= 0f)
+				return;
+			int frozen = (int)rb.constraints;
+			Vector3 v = rb.velocity + (rb.useGravity ? Physics.gravity * dt : Vector3.zero);
+			float[] vel = { v.x, v.y, v.z };
+			for (int axis = 0; axis < 3; axis++) {
+				if ((frozen & (2 << axis)) != 0)
+					vel[axis] = 0f;
+			}
+			Transform t = rb.transform;
+			t.position += new Vector3(vel[0], vel[1], vel[2]) * dt;
+			if ((rb.constraints & RigidbodyConstraints.FreezeRotationZ) == 0)
+				t.Rotate(new Vector3(0f, 0f, rb.angularVelocity.z * dt * 180f / Mathf.PI));
+			for (int i = 0; i < all.Count; i++) {
+				if ((object)bodies[i] != rb || all[i].isTrigger)
+					continue;
+				for (int j = 0; j < all.Count; j++) {
+					if ((object)bodies[j] == rb || all[j].isTrigger)
+						continue;
+					Bounds own = all[i].bounds, other = all[j].bounds;
+					float[] o = Overlap(own, other);
+					int axis = -1;
+					for (int a = 0; a < 3; a++) {
+						if ((frozen & (2 << a)) == 0 && (axis < 0 || o[a] < o[axis]))
+							axis = a;
+					}
+					if (axis < 0 || Math.Min(o[0], Math.Min(o[1], o[2])) <= 0f)
+						continue;
+					float[] push = new float[3];
+					push[axis] = Axis(own.center, axis) < Axis(other.center, axis) ? -o[axis] : o[axis];
+					t.position += new Vector3(push[0], push[1], push[2]);
+					vel[axis] = 0f;
+				}
+			}
+			rb.velocity = new Vector3(vel[0], vel[1], vel[2]);
+		}
+
+		// How far two boxes overlap on each axis; negative for a gap.
+		static float[] Overlap(Bounds a, Bounds b)
+		{
+			float[] o = new float[3];
+			for (int axis = 0; axis < 3; axis++)
+				o[axis] = Math.Min(Axis(a.max, axis), Axis(b.max, axis)) - Math.Max(Axis(a.min, axis), Axis(b.min, axis));
+			return o;
+		}
+
+		static float Axis(Vector3 v, int axis)
+		{
+			return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
 		}
 
 		static long Key(Collider a, Collider b)

@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): colliders as world boxes, rigidbodies that only hold values, and the ray and point queries.
+// Stand-in for the engine (UnityEngine): colliders as world boxes, rigidbodies (Engine moves them), and the ray and point queries.
 using System;
 using System.Collections.Generic;
 
