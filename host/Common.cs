@@ -8,13 +8,12 @@ using UnityEngine;
 /// </summary>
 public static class Common
 {
-	// The server stand-in on this machine; env GAME_PORT names its port.
+	// The server stand-in on this machine; env GAME_SERVER (Engine.ServerHost) names it.
 	public static string ServerUrl
 	{
 		get
 		{
-			string port = Environment.GetEnvironmentVariable("GAME_PORT");
-			return "http://127.0.0.1:" + (string.IsNullOrEmpty(port) ? "8765" : port) + "/";
+			return "http://" + (string.IsNullOrEmpty(Engine.ServerHost) ? "127.0.0.1:8765" : Engine.ServerHost) + "/";
 		}
 	}
 

@@ -24,7 +24,6 @@ public abstract class GameTest : IDisposable
 			Engine.ServerHost = "127.0.0.1:" + Port;
 			server = true;
 		}
-		Environment.SetEnvironmentVariable("GAME_PORT", Port.ToString());
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "gametest", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Engine.DataPath);
 		Fresh();
