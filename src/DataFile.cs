@@ -104,9 +104,7 @@ public class DataFile : MonoBehaviour
 			
 		}
 
-		// DownLoad.txt is optional and is read into the same map. Its keys must not repeat any key
-		// from PreInstalle.txt, because Add would throw and only FileNotFoundException is caught
-		// here.
+		// DownLoad.txt is optional and is read into the same map; a key already loaded is replaced.
 		if( File.Exists( path + "/DownLoad.txt" ) )
 		{
 			using ( StreamReader sr = new StreamReader( path + "/DownLoad.txt" , Encoding.UTF8 ) )
@@ -119,7 +117,7 @@ public class DataFile : MonoBehaviour
 						string command =  s.Split('=')[0];
 						string d =  s.Split('=')[1];
 						
-						mapinfo.Add (command, d);	
+						mapinfo[command] = d;	
 					}
 				}
 				catch( FileNotFoundException e )

@@ -103,6 +103,17 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
+	public void DataFileDownLoadReplacesKeysAlreadyLoaded()
+	{
+		string path = Application.persistentDataPath;
+		DataFile.SetData("Map4-1", "0-1-0-0-0");
+		DataFile.Create(path + "/PreInstalle.txt");
+		DataFile.DownLoadCreate(path + "/DownLoad.txt", "Map4-1=0-3-0-0-0");
+		Assert.True(DataFile.Load(path));
+		Assert.Equal("0-3-0-0-0", DataFile.GetData("Map4-1"));
+	}
+
+	[Fact]
 	public void DataFileFormatsAndMissingKeys()
 	{
 		string path = Application.persistentDataPath;
