@@ -43,9 +43,9 @@ public static class MyPlayerPrefs
 			foreach (string element in keys)
 			{
 				// An entry shorter than two characters throws here. "score_i" gives suffix "_i"
-				// and key "score". Replace drops every match, so "x_i_i" becomes "x".
+				// and key "score".
 				string suffix = element.Substring( element.Length - 2 );
-				string key = element.Replace( suffix, string.Empty );
+				string key = element.Substring( 0, element.Length - 2 );
 			
 	            if(suffix == Integer)
 	            {
@@ -360,10 +360,10 @@ public static class MyPlayerPrefs
 	/// </summary>
 	public static void DeleteKey(string key)
 	{
-		// Removes the key from PlayerPrefs at once without marking the table changed. KeysInfo
-		// still lists the key until a Flush after some other change.
+		// Marks the table changed so the next Flush drops the key from KeysInfo.
 		playerPrefsHashtable.Remove(key);
 		PlayerPrefs.DeleteKey(key);
+		hashTableChanged = true;
 	}
 	
 	/// <summary>

@@ -64,6 +64,21 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
+	public void MyPlayerPrefsReloadKeepsKeyNamesAndDeletedKeysStayDeleted()
+	{
+		MyPlayerPrefs.DeleteAll();
+		MyPlayerPrefs.SetInt("play_index", 2);
+		MyPlayerPrefs.SetInt("stage", 3);
+		MyPlayerPrefs.Flush();
+		typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
+		MyPlayerPrefs.DeleteKey("stage");
+		MyPlayerPrefs.Flush();
+		typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
+		Assert.Equal(2, MyPlayerPrefs.GetInt("play_index"));
+		Assert.False(MyPlayerPrefs.HasKey("stage"));
+	}
+
+	[Fact]
 	public void SessionKeepsValuesAndMasksNumbers()
 	{
 		Session.SetInt("LimitTime", 75);
