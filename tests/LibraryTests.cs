@@ -64,6 +64,21 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
+	public void MyPlayerPrefsReloadKeepsKeyNamesAndDeletedKeysStayDeleted()
+	{
+		MyPlayerPrefs.DeleteAll();
+		MyPlayerPrefs.SetInt("play_index", 2);
+		MyPlayerPrefs.SetInt("stage", 3);
+		MyPlayerPrefs.Flush();
+		typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
+		MyPlayerPrefs.DeleteKey("stage");
+		MyPlayerPrefs.Flush();
+		typeof(MyPlayerPrefs).TypeInitializer.Invoke(null, null);
+		Assert.Equal(2, MyPlayerPrefs.GetInt("play_index"));
+		Assert.False(MyPlayerPrefs.HasKey("stage"));
+	}
+
+	[Fact]
 	public void SessionKeepsValuesAndMasksNumbers()
 	{
 		Session.SetInt("LimitTime", 75);
@@ -100,6 +115,17 @@ public class LibraryTests : GameTest
 		Assert.Equal("0-1-0-0-0", DataFile.GetData("Map1-1"));
 		Assert.Equal("0-2-0-0-0", DataFile.GetData("Map9-1"));
 		Assert.Equal("90", DataFile.GetData("Map4-1Time"));
+	}
+
+	[Fact]
+	public void DataFileDownLoadReplacesKeysAlreadyLoaded()
+	{
+		string path = Application.persistentDataPath;
+		DataFile.SetData("Map4-1", "0-1-0-0-0");
+		DataFile.Create(path + "/PreInstalle.txt");
+		DataFile.DownLoadCreate(path + "/DownLoad.txt", "Map4-1=0-3-0-0-0");
+		Assert.True(DataFile.Load(path));
+		Assert.Equal("0-3-0-0-0", DataFile.GetData("Map4-1"));
 	}
 
 	[Fact]
