@@ -60,7 +60,10 @@ public static class Program
 			}
 			break;
 		case "touch":
-			Engine.Touch(new Vector2(float.Parse(arg[1]), float.Parse(arg[2])), (TouchPhase)Enum.Parse(typeof(TouchPhase), arg[3], true));
+			Vector2 position = new Vector2(float.Parse(arg[1]), float.Parse(arg[2]));
+			TouchPhase phase = (TouchPhase)Enum.Parse(typeof(TouchPhase), arg[3], true);
+			Engine.Touch(position, phase);
+			Press(position, phase);
 			Engine.Frame();
 			break;
 		case "pause":
@@ -93,6 +96,34 @@ public static class Program
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+	}
+
+	static GameObject pressed;
+	static Vector2 lastPosition;
+
+	// NGUI's touch events, as UICamera sends them: OnPress(true) to the object under the finger,
+	// then to that object OnDrag with each move (in pixels) and OnPress(false) on release.
+	static void Press(Vector2 position, TouchPhase phase)
+	{
+		RaycastHit hit;
+		if (phase == TouchPhase.Began)
+		{
+			pressed = Physics.Raycast(Camera.main.ScreenPointToRay(position), out hit) ? hit.collider.gameObject : null;
+			if (pressed != null)
+			{
+				pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		else if (pressed != null && phase == TouchPhase.Moved)
+		{
+			pressed.SendMessage("OnDrag", position - lastPosition, SendMessageOptions.DontRequireReceiver);
+		}
+		else if (pressed != null && (phase == TouchPhase.Ended || phase == TouchPhase.Canceled))
+		{
+			pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			pressed = null;
+		}
+		lastPosition = position;
 	}
 
 	public static string Show(string name)

@@ -93,6 +93,9 @@ public static class StageSelectScene
 			button.transform.localPosition = new Vector3(-160 + 160 * i, 0, 0);
 			global::Build.Box(button.gameObject, 120, 120);
 		}
+		// A finger on the page, off its buttons, drags the row.
+		global::Build.Box(page, 560, 500);
+		page.AddComponent<UIDragScrollView>();
 		return page;
 	}
 

@@ -238,6 +238,30 @@ public class TitleStageSelectTests : GameTest
 	}
 
 	[Fact]
+	public void DraggingThePagesPastHalfAPageTurnsThemAndAShortDragComesBack()
+	{
+		SeenBefore();
+		TitleToStageSelect();
+		// The host's touch commands, on the page above its stage buttons.
+		Action<string> touch = command => Program.Command(("touch " + command).Split(' '));
+		touch("500 780 Began");
+		touch("350 780 Moved");
+		Assert.Equal(-150f, GameObject.Find("Scroll").transform.localPosition.x);
+		touch("350 780 Ended");
+		Assert.Equal(0f, GameObject.Find("Scroll").transform.localPosition.x);
+		Assert.Equal("STAGE1", StageName());
+		touch("500 780 Began");
+		touch("100 780 Moved");
+		touch("100 780 Ended");
+		Assert.Equal("STAGE2", StageName());
+		Assert.True(Enabled("Prev"));
+		Assert.True(Enabled("Next"));
+		Tap("Stage1");
+		Assert.Equal(1, Session.GetInt("StageNumber"));
+		Assert.Equal("Map2-1", Session.GetString("MapName"));
+	}
+
+	[Fact]
 	public void ClearedStagesCarryTheClearMark()
 	{
 		SeenBefore();
