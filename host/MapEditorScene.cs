@@ -122,6 +122,8 @@ public static class MapEditorScene
 		// The package name, shown only for the download file.
 		GameObject package = global::Build.Make("Package", ui, 0, 360);
 		UIInput input = package.AddComponent<UIInput>();
+		input.onChange.Add(new EventDelegate(() => editor.PackageNameChange(input)));
+		input.onSubmit.Add(new EventDelegate(() => editor.PackageNameSubmit(input)));
 		package.SetActive(false);
 
 		GameObject data = global::Build.Make("Data", ui, -288, 360);

@@ -367,6 +367,19 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
+	public void SubmittedPackageNameLoadsThatPackagesMapAndEntrySavesUnderIt()
+	{
+		File.WriteAllText(Saved("DownLoad.txt"), "PkA1-1=" + BuiltInData("Map1-3") + "\nPkA1-1Time=90\n");
+		OpenEditor();
+		Choose("File", "ダウンロード");
+		GameObject.Find("Package").GetComponent<UIInput>().value = "PkA";
+		Send("Package", "Submit");
+		Assert.Equal(Map("Map1-3"), Sheet());
+		Save();
+		Assert.Equal("PackageName=&PackageID=&Package=PkA&PkA1-1=" + BuiltInData("Map1-3") + "&PkA1-1Time=90", File.ReadAllText(Saved("Download.txt")));
+	}
+
+	[Fact]
 	public void EntrySavesTheSheetAndTimeAsSortedKeyValueLines()
 	{
 		File.WriteAllLines(Saved("PreInstalle.txt"), File.ReadAllLines(BuiltIn).Reverse());
