@@ -123,7 +123,10 @@ public class UIManager : Singleton<UIManager> {
 		else if(click.name == "Entry")
 			mapeditor.MapDataCreate();
 		else if(click.name == "Delete")
+		{
 			mapeditor.MapDataDelete();
+			CheckBlock();
+		}
 		else if(click.name == EditorType.Zoom.ToString())
 			editor = EditorType.Zoom;
 		else if(click.name == "Rotation")

@@ -573,6 +573,14 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
+	public void DeleteSwitchesTheOnceOnlyBlocksBackOn()
+	{
+		OpenEditor();
+		Tap("Delete");
+		Assert.All(new[] { "0-19", "0-3", "0-20", "0-4", "0-21" }, b => Assert.True(Enabled("ブロック" + b)));
+	}
+
+	[Fact]
 	public void RotationStepsByQuarterTurnsFlipsToggleAndFixedBlocksSaveUnturned()
 	{
 		OpenEditor();
