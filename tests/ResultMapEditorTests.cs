@@ -367,6 +367,19 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
+	public void SubmittedPackageNameLoadsThatPackagesMapAndEntrySavesUnderIt()
+	{
+		File.WriteAllText(Saved("DownLoad.txt"), "PkA1-1=" + BuiltInData("Map1-3") + "\nPkA1-1Time=90\n");
+		OpenEditor();
+		Choose("File", "ダウンロード");
+		GameObject.Find("Package").GetComponent<UIInput>().value = "PkA";
+		Send("Package", "Submit");
+		Assert.Equal(Map("Map1-3"), Sheet());
+		Save();
+		Assert.Equal("PackageName=&PackageID=&Package=PkA&PkA1-1=" + BuiltInData("Map1-3") + "&PkA1-1Time=90", File.ReadAllText(Saved("Download.txt")));
+	}
+
+	[Fact]
 	public void EntrySavesTheSheetAndTimeAsSortedKeyValueLines()
 	{
 		File.WriteAllLines(Saved("PreInstalle.txt"), File.ReadAllLines(BuiltIn).Reverse());
@@ -557,6 +570,14 @@ public class ResultMapEditorTests : GameTest
 		Assert.False(Enabled("ブロック0-19"));
 		Choose("File", "プリイン");
 		Assert.False(Enabled("ブロック0-20"));
+	}
+
+	[Fact]
+	public void DeleteSwitchesTheOnceOnlyBlocksBackOn()
+	{
+		OpenEditor();
+		Tap("Delete");
+		Assert.All(new[] { "0-19", "0-3", "0-20", "0-4", "0-21" }, b => Assert.True(Enabled("ブロック" + b)));
 	}
 
 	[Fact]
