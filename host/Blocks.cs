@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +12,7 @@ public static class Blocks
 	public const int EnemyLayer = 12;
 	public const int PlayerLayer = 13;
 
-	// BlockStorage is internal to the game's assembly, so it is made and filled by reflection.
+	// BlockStorage is internal to the game's assembly (visible to Host), so it is returned as its base.
 	public static ScriptableObject Storage()
 	{
 		GameObject[] block = new GameObject[22];
@@ -45,15 +43,10 @@ public static class Blocks
 			}
 		}
 
-		Type storagetype = typeof(BaseCell).Assembly.GetType("BlockStorage");
-		Type kindtype = storagetype.GetNestedType("BlockType");
-		MethodInfo create = typeof(ScriptableObject).GetMethod("CreateInstance", Type.EmptyTypes).MakeGenericMethod(storagetype);
-		ScriptableObject storage = (ScriptableObject)create.Invoke(null, null);
-		object kind = Activator.CreateInstance(kindtype);
+		BlockStorage.BlockType kind = new BlockStorage.BlockType();
 		Build.Set(kind, "block", block);
-		Array kinds = Array.CreateInstance(kindtype, 1);
-		kinds.SetValue(kind, 0);
-		Build.Set(storage, "ブロックの種類", kinds);
+		BlockStorage storage = ScriptableObject.CreateInstance<BlockStorage>();
+		storage.ブロックの種類 = new BlockStorage.BlockType[] { kind };
 		return storage;
 	}
 

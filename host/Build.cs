@@ -23,7 +23,8 @@ public static class Build
 		return obj;
 	}
 
-	// Sets a field (private and [SerializeField] ones too) or property as the scene file would.
+	// Sets a field (private and [SerializeField] ones too) or property as the scene file would;
+	// an int given for an enum (private enums too) is converted to it.
 	public static void Set(object target, string name, object value)
 	{
 		for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -32,17 +33,22 @@ public static class Build
 			FieldInfo field = type.GetField(name, flags);
 			if (field != null)
 			{
-				field.SetValue(target, value);
+				field.SetValue(target, Value(field.FieldType, value));
 				return;
 			}
 			PropertyInfo property = type.GetProperty(name, flags);
 			if (property != null && property.GetSetMethod(true) != null)
 			{
-				property.SetValue(target, value, null);
+				property.SetValue(target, Value(property.PropertyType, value), null);
 				return;
 			}
 		}
 		throw new MissingMemberException(target.GetType().Name, name);
+	}
+
+	static object Value(Type type, object value)
+	{
+		return type.IsEnum && value is int ? Enum.ToObject(type, value) : value;
 	}
 
 	public static object Get(object target, string name)

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -119,7 +118,7 @@ public static class Common
 			imobile.mediaIdTab = 2;
 			imobile.spotIdTab = 2;
 			AdWebViewIcon webview = Build.Make("AdWebViewIcon", ad).AddComponent<AdWebViewIcon>();
-			Build.Set(webview, "os", Enum.ToObject(Build.Get(webview, "os").GetType(), 1));
+			Build.Set(webview, "os", 1);
 			webview.AID = 10109;
 			webview.UrlAdWebViewIcon = ServerUrl + "adview.php";
 		}
@@ -150,7 +149,7 @@ public static class Common
 
 	static void Imobile(ImobileSdkAdPlugin plugin, int position)
 	{
-		Build.Set(plugin, "displayposition", Enum.ToObject(Build.Get(plugin, "displayposition").GetType(), position));
+		Build.Set(plugin, "displayposition", position);
 		plugin.publisher_id = "1";
 		plugin.media_id = "1";
 		plugin.spot_id = "1";
@@ -160,8 +159,8 @@ public static class Common
 
 	static void WebViewBanner(AdWebViewBanner banner, int size, int position)
 	{
-		Build.Set(banner, "bannersize", Enum.ToObject(Build.Get(banner, "bannersize").GetType(), size));
-		Build.Set(banner, "displayposition", Enum.ToObject(Build.Get(banner, "displayposition").GetType(), position));
+		Build.Set(banner, "bannersize", size);
+		Build.Set(banner, "displayposition", position);
 		banner.UrlAdWebViewBanner = ServerUrl + "bundle/adview.php";
 	}
 

@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public static class GameScene
 {
-	public static void Build()
+	public static void Load()
 	{
 		Common.Add("Game");
 		AdManager admanager = GameObject.Find("Ad").GetComponent<AdManager>();
 
-		GameObject manager = Make("GameManager");
+		GameObject manager = Build.Make("GameManager");
 		GameManager game = manager.AddComponent<GameManager>();
 		PauseManager pause = manager.AddComponent<PauseManager>();
 		if (Scenes.EditorApp)
@@ -20,39 +20,38 @@ public static class GameScene
 		}
 
 		// The map: 13 x 17 cells of 32 units on the frame, centred on x 0.
-		tk2dSprite frame = global::Build.Sprite("Frame", null, -272, -160, 544, 416);
+		tk2dSprite frame = Build.Sprite("Frame", null, -272, -160, 544, 416);
 		frame.spriteName = "背景01";
 		// The frame's edges, where walkers and traps turn (layer 12).
 		Wall(frame.gameObject, 272, 432, 544, 32);
 		Wall(frame.gameObject, 272, -16, 544, 32);
 		Wall(frame.gameObject, -16, 208, 32, 416);
 		Wall(frame.gameObject, 560, 208, 32, 416);
-		tk2dSprite tutorial = global::Build.Sprite("Tutorial", null, 0, 300, 320, 96);
+		tk2dSprite tutorial = Build.Sprite("Tutorial", null, 0, 300, 320, 96);
 		tutorial.renderer.enabled = false;
 
-		GameObject player = Make("Player", null, 0, 0, "Player");
+		GameObject player = Build.Make("Player", null, 0, 0, "Player");
 		player.layer = Blocks.PlayerLayer;
 		Art(player, "アリス");
-		global::Build.Box(player);
+		Build.Box(player);
 		player.AddComponent<Rigidbody>().useGravity = false;
 		Player alice = player.AddComponent<Player>();
-		global::Build.Set(alice, "speed", 64f);
 
-		GameObject map = Make("MapManager");
+		GameObject map = Build.Make("MapManager");
 		MapGenerator generator = map.AddComponent<MapGenerator>();
 		generator.frame = frame.transform;
-		global::Build.Set(generator, "blockstorage", Blocks.Storage());
-		global::Build.Set(generator, "player_initpos", player.transform);
+		Build.Set(generator, "blockstorage", Blocks.Storage());
+		Build.Set(generator, "player_initpos", player.transform);
 		MapManager mapmanager = map.AddComponent<MapManager>();
-		global::Build.Set(mapmanager, "generator", generator);
-		global::Build.Set(mapmanager, "frame", frame);
-		global::Build.Set(mapmanager, "tutorial", tutorial);
+		Build.Set(mapmanager, "generator", generator);
+		Build.Set(mapmanager, "frame", frame);
+		Build.Set(mapmanager, "tutorial", tutorial);
 
 		// The control buttons send OnButtonDown and OnButtonUp to the player; they and the pause
 		// button are switched off while paused.
-		GameObject buttons = Make("Buttons", null, 0, -400);
+		GameObject buttons = Build.Make("Buttons", null, 0, -400);
 		UIPanel panel = buttons.AddComponent<UIPanel>();
-		UIButton pausebutton = global::Build.Button("Pause", buttons, pause.OnPause);
+		UIButton pausebutton = Build.Button("Pause", buttons, pause.OnPause);
 		pausebutton.transform.localPosition = new Vector3(260, 840, 0);
 		UIButton[] controls = new UIButton[]
 		{
@@ -65,68 +64,63 @@ public static class GameScene
 
 		// The pause menu: its buttons send OnButtonUp to GameManager, "StageSelect" leaves, any
 		// other resumes.
-		GameObject menu = Make("PauseMenu");
+		GameObject menu = Build.Make("PauseMenu");
 		Art(menu, "ポーズ");
-		global::Build.Tap(Make("Resume", menu, 0, 80), manager);
-		global::Build.Tap(Make("StageSelect", menu, 0, -80), manager);
+		Build.Tap(Build.Make("Resume", menu, 0, 80), manager);
+		Build.Tap(Build.Make("StageSelect", menu, 0, -80), manager);
 		menu.SetActive(false);
 
-		global::Build.Set(pause, "pause", menu);
-		global::Build.Set(pause, "admanager", admanager);
-		global::Build.Set(pause, "button", controls);
+		Build.Set(pause, "pause", menu);
+		Build.Set(pause, "admanager", admanager);
+		Build.Set(pause, "button", controls);
 
 		GameManager.StatusBar statusbar = new GameManager.StatusBar();
-		statusbar.parent = Make("StatusBar", null, 0, 440);
-		statusbar.stagenumber = global::Build.Text("StageNumber", statusbar.parent);
+		statusbar.parent = Build.Make("StatusBar", null, 0, 440);
+		statusbar.stagenumber = Build.Text("StageNumber", statusbar.parent);
 		statusbar.stagenumber.transform.localPosition = new Vector3(-200, 0, 0);
-		statusbar.limittime = global::Build.Text("LimitTime", statusbar.parent);
+		statusbar.limittime = Build.Text("LimitTime", statusbar.parent);
 		statusbar.limittime.transform.localPosition = new Vector3(100, 0, 0);
 
 		// The start animation: the legacy clip on alice sets its length.
 		GameManager.StartAnimation start = new GameManager.StartAnimation();
-		start.parent = Make("StartAnimation");
-		start.bg = global::Build.Sprite("StartBG", start.parent, 0, 0, 640, 960);
-		start.spiral = global::Build.Sprite("Spiral", start.parent, 0, 0, 640, 640);
-		start.alice = global::Build.Sprite("StartAlice", start.parent, 0, 0, 128, 128);
+		start.parent = Build.Make("StartAnimation");
+		start.bg = Build.Sprite("StartBG", start.parent, 0, 0, 640, 960);
+		start.spiral = Build.Sprite("Spiral", start.parent, 0, 0, 640, 640);
+		start.alice = Build.Sprite("StartAlice", start.parent, 0, 0, 128, 128);
 		AnimationClip clip = new AnimationClip();
 		clip.name = "スタート演出";
 		clip.length = 2.0f;
 		start.alice.gameObject.AddComponent<Animation>().clip = clip;
-		start.fade = global::Build.Sprite("StartFade", start.parent, 0, 0, 640, 960);
+		start.fade = Build.Sprite("StartFade", start.parent, 0, 0, 640, 960);
 		start.fade.color = new Color(1, 1, 1, 0);
 		start.spiral_color = new Color[] { new Color(1, 0, 0), new Color(1, 1, 0), new Color(0, 1, 0), new Color(0, 1, 1), new Color(0, 0, 1), new Color(1, 0, 1) };
 
-		global::Build.Set(game, "admanager", admanager);
-		global::Build.Set(game, "player", alice);
-		global::Build.Set(game, "button", panel);
-		global::Build.Set(game, "start_anima", start);
-		global::Build.Set(game, "pause", menu.transform);
-		global::Build.Set(game, "statusbar", statusbar);
+		Build.Set(game, "admanager", admanager);
+		Build.Set(game, "player", alice);
+		Build.Set(game, "button", panel);
+		Build.Set(game, "start_anima", start);
+		Build.Set(game, "pause", menu.transform);
+		Build.Set(game, "statusbar", statusbar);
 
 		// Back to the map editor after a test play.
 		if (Scenes.EditorApp)
 		{
-			global::Build.Button("Editor", statusbar.parent, game.Editor).transform.localPosition = new Vector3(-260, -60, 0);
+			Build.Button("Editor", statusbar.parent, game.Editor).transform.localPosition = new Vector3(-260, -60, 0);
 		}
 
-		Fps fps = Make("Fps").AddComponent<Fps>();
+		Fps fps = Build.Make("Fps").AddComponent<Fps>();
 		fps.fpstype = Fps.FpsType.Fps60;
 		fps.fpsdraw = new Fps.FpsDraw();
 		fps.fpsdraw.FpsDrawFlag = true;
-		fps.fpsdraw.fps_text = global::Build.Text("FpsText", fps.gameObject);
+		fps.fpsdraw.fps_text = Build.Text("FpsText", fps.gameObject);
 		fps.transform.localPosition = new Vector3(-260, 460, 0);
-	}
-
-	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, string tag = null)
-	{
-		return global::Build.Make(name, parent, x, y, tag);
 	}
 
 	static void Wall(GameObject frame, float x, float y, float width, float height)
 	{
-		GameObject wall = Make("Wall", frame, x, y);
+		GameObject wall = Build.Make("Wall", frame, x, y);
 		wall.layer = Blocks.EnemyLayer;
-		global::Build.Box(wall, width, height);
+		Build.Box(wall, width, height);
 	}
 
 	static void Art(GameObject obj, string sprite)
@@ -138,8 +132,8 @@ public static class GameScene
 	// A control button: press and release go to the player, the UIButton lets pause switch it off.
 	static UIButton Control(string name, GameObject parent, float x, GameObject player)
 	{
-		GameObject obj = Make(name, parent, x, 0);
-		global::Build.Tap(obj, player);
+		GameObject obj = Build.Make(name, parent, x, 0);
+		Build.Tap(obj, player);
 		return obj.AddComponent<UIButton>();
 	}
 }

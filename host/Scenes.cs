@@ -12,10 +12,10 @@ public static class Scenes
 	public static void Register(bool editor)
 	{
 		EditorApp = editor;
-		Engine.RegisterScene("Title", TitleScene.Build);
-		Engine.RegisterScene("StageSelect", StageSelectScene.Build);
-		Engine.RegisterScene("Game", GameScene.Build);
-		Engine.RegisterScene("Result", ResultScene.Build);
-		Engine.RegisterScene("MapEditor", MapEditorScene.Build);
+		Engine.RegisterScene("Title", TitleScene.Load);
+		Engine.RegisterScene("StageSelect", StageSelectScene.Load);
+		Engine.RegisterScene("Game", GameScene.Load);
+		Engine.RegisterScene("Result", ResultScene.Load);
+		Engine.RegisterScene("MapEditor", MapEditorScene.Load);
 	}
 }

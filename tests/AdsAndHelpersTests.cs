@@ -123,7 +123,7 @@ public class AdsAndHelpersTests : GameTest
 
 	static void Android(MonoBehaviour view)
 	{
-		Build.Set(view, "os", Enum.ToObject(Build.Get(view, "os").GetType(), 1));
+		Build.Set(view, "os", 1);
 	}
 
 	[Fact]
@@ -652,7 +652,7 @@ public class AdsAndHelpersTests : GameTest
 	static int[] WebBanner(int position)
 	{
 		AdWebViewBanner banner = Build.Make("AdWebViewBanner").AddComponent<AdWebViewBanner>();
-		Build.Set(banner, "displayposition", Enum.ToObject(Build.Get(banner, "displayposition").GetType(), position));
+		Build.Set(banner, "displayposition", position);
 		banner.UrlAdWebViewBanner = Common.ServerUrl + "adview.php";
 		banner.WebViewBannerDisp("Base");
 		return Margins((WebViewObject)Build.Get(banner, "webViewObjectBanner"));
@@ -661,7 +661,7 @@ public class AdsAndHelpersTests : GameTest
 	string NativeBanner(string name, int position)
 	{
 		ImobileSdkAdPlugin plugin = Build.Make(name).AddComponent<ImobileSdkAdPlugin>();
-		Build.Set(plugin, "displayposition", Enum.ToObject(Build.Get(plugin, "displayposition").GetType(), position));
+		Build.Set(plugin, "displayposition", position);
 		plugin.ImobileBannerCreate("Base");
 		string line = Log.Split('\n').Last(l => l.Contains("imobilePlugin.SetMargins"));
 		return line.Substring(line.IndexOf("SetMargins")).Trim();

@@ -160,7 +160,7 @@ public class GameTests : GameTest
 		Frames(1);
 		Assert.Equal("01:" + (left - 2 - 60), Text("LimitTime"));
 		Assert.Null(Engine.FindAny("残り時間わずか"));
-		global::Build.Set(Manager(), "limittime", 31);
+		Build.Set(Manager(), "limittime", 31);
 		Frames(60);
 		Assert.Equal(30, Manager().limittime);
 		Assert.NotNull(Engine.FindAny("残り時間わずか"));
@@ -327,7 +327,7 @@ public class GameTests : GameTest
 		Stage("Map1-1");
 		Play();
 		AfterStep();
-		global::Build.Set(Manager(), "limittime", 1);
+		Build.Set(Manager(), "limittime", 1);
 		Frames(59);
 		Assert.Equal("00:00", Text("LimitTime"));
 		Assert.True(Session.GetBoolean("StageClear", true));
@@ -440,7 +440,7 @@ public class GameTests : GameTest
 		foreach (int time in new[] { 95, 60, 9, 130 })
 		{
 			AfterStep();
-			global::Build.Set(Manager(), "limittime", time);
+			Build.Set(Manager(), "limittime", time);
 			Frames(1);
 			Assert.Equal(string.Format("0{0}:{1:d2}", time / 60, time % 60), Text("LimitTime"));
 		}

@@ -166,7 +166,7 @@ public class ResultMapEditorTests : GameTest
 	{
 		PlayStage("Stage2");
 		// 100 of Map1-2's 150 seconds left.
-		global::Build.Set(GameObject.Find("GameManager").GetComponent<GameManager>(), "limittime", 100);
+		Build.Set(GameObject.Find("GameManager").GetComponent<GameManager>(), "limittime", 100);
 		Send("GameManager", "StageClear");
 		Frames(2);
 		Assert.Equal("Result", Application.loadedLevelName);
