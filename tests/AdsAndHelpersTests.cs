@@ -84,11 +84,6 @@ public class AdsAndHelpersTests : GameTest
 		return Engine.FindAny(name).GetComponent<WebViewObject>();
 	}
 
-	static int[] Margins(WebViewObject view)
-	{
-		return new[] { view.marginLeft, view.marginTop, view.marginRight, view.marginBottom };
-	}
-
 	int Count(string text)
 	{
 		return Log.Split('\n').Count(l => l.Contains(text));
@@ -158,15 +153,15 @@ public class AdsAndHelpersTests : GameTest
 		WebViewObject icon = View("webViewObjectIcon");
 		NendAdIcon icons = GameObject.Find("AdNendIcon").GetComponent<NendAdIcon>();
 		Assert.Equal(new[] { 256, 416, 256, 416 }, Margins(icon));
-		Assert.False(icon.GetVisibility());
+		Assert.False(Visible(icon));
 		Frames(30);
 		Assert.Equal(1, Count("imobilePlugin.Show()"));
 		Tap("Pause");
-		Assert.True(icon.GetVisibility());
-		Assert.True(icons.shown);
+		Assert.True(Visible(icon));
+		Assert.True(Shown(icons));
 		Tap("Resume");
-		Assert.False(icon.GetVisibility());
-		Assert.False(icons.shown);
+		Assert.False(Visible(icon));
+		Assert.False(Shown(icons));
 	}
 
 	[Fact]
@@ -181,15 +176,15 @@ public class AdsAndHelpersTests : GameTest
 		Assert.Contains("GET /newalicecookie/adview.php?aid=10109&device=Mobile&os=android&sean=Result", GameServer.Requests);
 		WebViewObject big = View("webViewObjectBanner");
 		Assert.Equal(new[] { 20, 230, 20, 230 }, Margins(big));
-		Assert.False(big.GetVisibility());
+		Assert.False(Visible(big));
 		// The result banner is made, shown once and hidden at once.
 		Assert.EndsWith("imobilePlugin.SetVisibility(False)", Log.Split('\n').Last(l => l.Contains("imobilePlugin.")).Trim());
 		Frames(210);
 		Assert.True(GameObject.Find("Rectangle").activeSelf);
-		Assert.True(big.GetVisibility());
+		Assert.True(Visible(big));
 		Frames(70);
 		Assert.False(Engine.FindAny("Rectangle").activeSelf);
-		Assert.False(big.GetVisibility());
+		Assert.False(Visible(big));
 		Assert.EndsWith("imobilePlugin.Show()", Log.Split('\n').Last(l => l.Contains("imobilePlugin.")).Trim());
 	}
 
@@ -257,18 +252,19 @@ public class AdsAndHelpersTests : GameTest
 		Frames(1);
 		Assert.False(banner.nend.gameObject.activeSelf);
 		WebViewObject web = banner.webview.GetComponent<WebViewObject>();
-		Assert.False(web.GetVisibility());
+		Assert.False(Visible(web));
 		banner.Show();
 		Assert.Contains("GET /adview.php", GameServer.Requests);
 		Assert.Equal(new[] { 0, 860, 0, 0 }, Margins(web));
-		Assert.True(web.GetVisibility());
+		Assert.True(Visible(web));
 		banner.Hide();
-		Assert.False(web.GetVisibility());
+		Assert.False(Visible(web));
 		WebViewObject escape = View("webViewObjectEscapeBaner");
 		Assert.Contains("GET /ap_bana/escape_bana_a.php?aid=YOUR_APP_ID&bkcolor=000000", GameServer.Requests);
-		Assert.Equal(100, Engine.ScreenHeight - escape.marginTop - escape.marginBottom);
-		Assert.Equal(new[] { 0, 0 }, new[] { escape.marginLeft, escape.marginRight });
-		Assert.True(escape.GetVisibility());
+		int[] margins = Margins(escape);
+		Assert.Equal(100, Engine.ScreenHeight - margins[1] - margins[3]);
+		Assert.Equal(new[] { 0, 0 }, new[] { margins[0], margins[2] });
+		Assert.True(Visible(escape));
 		Frames(2);
 		Assert.Contains("CallFromJS[<!DOCTYPE html><!-- The game server stand-in: the escape banner page", Log);
 
@@ -276,9 +272,9 @@ public class AdsAndHelpersTests : GameTest
 		Engine.LoadScene("Views");
 		Assert.True(banner.nend.gameObject.activeSelf);
 		banner.Show();
-		Assert.True(banner.nend.shown);
+		Assert.True(Shown(banner.nend));
 		banner.Hide();
-		Assert.False(banner.nend.shown);
+		Assert.False(Shown(banner.nend));
 	}
 
 	[Fact]
@@ -303,18 +299,18 @@ public class AdsAndHelpersTests : GameTest
 		Assert.Contains("GET /adview.php?aid=1&device=Mobile&iconsize=64", GameServer.Requests);
 		WebViewObject web = icon.webviewicon.GetComponent<WebViewObject>();
 		Assert.Equal(new[] { 356, 216, 156, 616 }, Margins(web));
-		Assert.False(web.GetVisibility());
+		Assert.False(Visible(web));
 		icon.Show();
-		Assert.True(web.GetVisibility());
-		Assert.True(icon.nend.shown);
+		Assert.True(Visible(web));
+		Assert.True(Shown(icon.nend));
 		icon.Hide();
-		Assert.False(web.GetVisibility());
-		Assert.False(icon.nend.shown);
+		Assert.False(Visible(web));
+		Assert.False(Shown(icon.nend));
 		icon.Show();
 		UnityEngine.Object.Destroy(icon);
 		Frames(1);
-		Assert.False(web.GetVisibility());
-		Assert.False(icon.nend.shown);
+		Assert.False(Visible(web));
+		Assert.False(Shown(icon.nend));
 	}
 
 	[Fact]
@@ -347,14 +343,14 @@ public class AdsAndHelpersTests : GameTest
 		WebViewObject page = View("Page");
 		Assert.Contains("CallFromJS[installed=0]", Log);
 		Assert.Equal(new[] { 120, 180, 120, 180 }, Margins(page));
-		Assert.True(page.GetVisibility());
+		Assert.True(Visible(page));
 		Assert.Equal(1, Count("AdWebViewIcon==DispStart"));
 		Assert.Single(GameServer.Requests, r => r == "GET /adview.php?bkcolor=000000&os=1&aid=10109&device=Mobile&iconsize=64");
 		Assert.Equal(new[] { 56, 116, 456, 716 }, Margins(View("webViewObjectIcon")));
-		Assert.False(View("webViewObjectIcon").GetVisibility());
+		Assert.False(Visible(View("webViewObjectIcon")));
 		Assert.Contains("GET /adview.php?bkcolor=000000&os=1&aid=10109&device=Mobile&iconsize=320", GameServer.Requests);
 		Assert.Equal(new[] { 0, 831, 0, 29 }, Margins(View("webViewObjectbana")));
-		Assert.True(View("webViewObjectbana").GetVisibility());
+		Assert.True(Visible(View("webViewObjectbana")));
 	}
 
 	[Fact]
@@ -394,12 +390,12 @@ public class AdsAndHelpersTests : GameTest
 		WebViewObject check = View("InatalCheck");
 		Assert.Contains("GET /newalicecookie/access_a.php?aid=YOUR_STORE_AID", GameServer.Requests);
 		Assert.Equal(new[] { 640, 1, 1, 960 }, Margins(check));
-		Assert.True(check.GetVisibility());
+		Assert.True(Visible(check));
 		Frames(5);
 		Tap("Logo");
 		Frames(40);
 		Assert.Equal("StageSelect", Application.loadedLevelName);
-		Assert.False(check.GetVisibility());
+		Assert.False(Visible(check));
 	}
 
 	[Fact]
@@ -627,7 +623,7 @@ public class AdsAndHelpersTests : GameTest
 		Frames(1);
 		Tap("Pause");
 		Assert.Contains("iMobile.showIMobileAdView(", Log);
-		Assert.True(GameObject.Find("AdNendIcon").GetComponent<NendAdIcon>().shown);
+		Assert.True(Shown(GameObject.Find("AdNendIcon").GetComponent<NendAdIcon>()));
 	}
 
 	[Fact]
@@ -649,7 +645,7 @@ public class AdsAndHelpersTests : GameTest
 		Assert.Equal("SetMargins(0, 0, 0, 0)", NativeBanner("OtherBanner", 3));
 	}
 
-	static int[] WebBanner(int position)
+	int[] WebBanner(int position)
 	{
 		AdWebViewBanner banner = Build.Make("AdWebViewBanner").AddComponent<AdWebViewBanner>();
 		Build.Set(banner, "displayposition", Enum.ToObject(Build.Get(banner, "displayposition").GetType(), position));

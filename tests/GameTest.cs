@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -34,6 +35,33 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected string Log { get { return log.ToString(); } }
+
+	// The rest of the last line printed that starts with call and a space; null if none.
+	protected string Last(string call)
+	{
+		string start = call + " ";
+		return Log.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith(start)).Select(l => l.Substring(start.Length)).LastOrDefault();
+	}
+
+	// Whether the last Show or Hide a nend stand-in printed for ad (after the log's first from characters) was Show.
+	protected bool Shown(Component ad, int from = 0)
+	{
+		string type = ad.GetType().Name;
+		string last = Log.Substring(from).Split('\n').Select(l => l.Trim()).LastOrDefault(l => l == type + ".Show " + ad.name || l == type + ".Hide " + ad.name);
+		return last == type + ".Show " + ad.name;
+	}
+
+	// Whether view's last SetVisibility was true; a view starts hidden.
+	protected bool Visible(WebViewObject view)
+	{
+		return Last("WebViewObject.SetVisibility " + view.name) == "True";
+	}
+
+	// view's last SetMargins: left, top, right, bottom; 0 each before any.
+	protected int[] Margins(WebViewObject view)
+	{
+		return (Last("WebViewObject.SetMargins " + view.name) ?? "0, 0, 0, 0").Split(',').Select(int.Parse).ToArray();
+	}
 
 	// A new process: no objects and empty in-memory stores.
 	static void Fresh()

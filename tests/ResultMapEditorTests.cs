@@ -285,14 +285,14 @@ public class ResultMapEditorTests : GameTest
 		NendAdBanner big = GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>();
 		NendAdBanner banner = GameObject.Find("NendAdBanner").GetComponent<NendAdBanner>();
 		Assert.True(Active("Rectangle"));
-		Assert.True(big.shown);
-		Assert.False(banner.shown);
+		Assert.True(Shown(big));
+		Assert.False(Shown(banner));
 		Frames(200);
 		Assert.True(Active("Rectangle"));
 		Frames(50);
 		Assert.False(Active("Rectangle"));
-		Assert.False(big.shown);
-		Assert.True(banner.shown);
+		Assert.False(Shown(big));
+		Assert.True(Shown(banner));
 	}
 
 	[Fact]
@@ -504,12 +504,14 @@ public class ResultMapEditorTests : GameTest
 		Frames(185);
 		Assert.Equal(9, PlayerPrefs.GetInt("ReviewCount"));
 		Assert.False(Active("ReviewPanel"));
-		Assert.True(GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>().shown);
+		Assert.True(Shown(GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>()));
+		// Each result has its own big banner: only what was printed since it was made counts.
+		int from = Log.Length;
 		ShowResult("Map1-2", false);
 		Frames(185);
 		NendAdBanner big = GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>();
 		Assert.True(Active("ReviewPanel"));
-		Assert.False(big.shown);
+		Assert.False(Shown(big, from));
 		// Back from the background without having opened the link.
 		Engine.ApplicationPause(true);
 		Engine.ApplicationPause(false);
@@ -517,13 +519,14 @@ public class ResultMapEditorTests : GameTest
 		Assert.False(PlayerPrefs.HasKey("ReviewTap"));
 		Tap("Skip");
 		Assert.False(Active("ReviewPanel"));
-		Assert.True(big.shown);
+		Assert.True(Shown(big, from));
 		PlayerPrefs.SetString("ReviewTap", "OK");
+		from = Log.Length;
 		ShowResult("Map1-2", false);
 		Frames(185);
 		Assert.Equal(10, PlayerPrefs.GetInt("ReviewCount"));
 		Assert.False(Active("ReviewPanel"));
-		Assert.True(GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>().shown);
+		Assert.True(Shown(GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>(), from));
 	}
 
 	[Fact]

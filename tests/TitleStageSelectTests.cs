@@ -195,13 +195,13 @@ public class TitleStageSelectTests : GameTest
 		WebViewObject view = GameObject.Find("ActWebView").GetComponent<WebViewObject>();
 		NendAdBanner banner = GameObject.Find("NendAdBanner").GetComponent<NendAdBanner>();
 		Assert.True(GameObject.Find("Frame").activeSelf);
-		Assert.True(view.GetVisibility());
-		Assert.False(banner.shown);
+		Assert.True(Visible(view));
+		Assert.False(Shown(banner));
 		Assert.False(GameObject.Find("Logo").collider.enabled);
 		Tap("Close");
 		Assert.False(Engine.FindAny("Frame").activeSelf);
-		Assert.False(view.GetVisibility());
-		Assert.True(banner.shown);
+		Assert.False(Visible(view));
+		Assert.True(Shown(banner));
 		Frames(15);
 		Assert.True(GameObject.Find("Logo").collider.enabled);
 	}
@@ -342,7 +342,7 @@ public class TitleStageSelectTests : GameTest
 		Tap("Logo");
 		Frames(40);
 		Assert.Equal(280f, Y("TopBar"));
-		Assert.Equal(200, GameObject.Find("WebDownLoader").GetComponent<WebViewObject>().marginTop);
+		Assert.Equal(200, Margins(GameObject.Find("WebDownLoader").GetComponent<WebViewObject>())[1]);
 		// A later settings fetch can move the banner to the bottom.
 		PlayerPrefs.SetString("BannerPos", "footer");
 		Engine.LoadScene("StageSelect");
@@ -350,7 +350,7 @@ public class TitleStageSelectTests : GameTest
 		Assert.Equal(-160f, Y("Layout"));
 		Assert.Equal(-380f, Y("Buttons"));
 		Assert.Equal(380f, Y("TopBar"));
-		Assert.Equal(100, GameObject.Find("WebDownLoader").GetComponent<WebViewObject>().marginBottom);
+		Assert.Equal(100, Margins(GameObject.Find("WebDownLoader").GetComponent<WebViewObject>())[3]);
 		Assert.Equal(new[] { -320.0, -340.0 }, XY("MoreGame"));
 		Assert.Equal(new[] { 320.0, -340.0 }, XY("MoreApp"));
 	}

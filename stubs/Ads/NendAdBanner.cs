@@ -1,19 +1,15 @@
-// Replaces the nend SDK's NendAdBanner (stand-in): prints each call and keeps whether the banner is shown.
+// Replaces the nend SDK's NendAdBanner (stand-in): prints each call.
 using UnityEngine;
 
 public class NendAdBanner : MonoBehaviour
 {
-	public bool shown { get; private set; }
-
 	public void Show()
 	{
 		Debug.Log("NendAdBanner.Show " + name);
-		shown = true;
 	}
 
 	public void Hide()
 	{
 		Debug.Log("NendAdBanner.Hide " + name);
-		shown = false;
 	}
 }

@@ -1,19 +1,15 @@
-// Replaces the nend SDK's NendAdIcon (stand-in): prints each call and keeps whether the icons are shown.
+// Replaces the nend SDK's NendAdIcon (stand-in): prints each call.
 using UnityEngine;
 
 public class NendAdIcon : MonoBehaviour
 {
-	public bool shown { get; private set; }
-
 	public void Show()
 	{
 		Debug.Log("NendAdIcon.Show " + name);
-		shown = true;
 	}
 
 	public void Hide()
 	{
 		Debug.Log("NendAdIcon.Hide " + name);
-		shown = false;
 	}
 }

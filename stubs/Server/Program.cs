@@ -10,43 +10,17 @@ public static class GameServer
 {
 	public static List<string> Requests = new List<string>();
 
-	static HttpListener listener;
-	static Thread thread;
 	static string root;
 
 	public static void Start(int port, string root)
 	{
-		Stop();
 		GameServer.root = root;
-		listener = new HttpListener();
+		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
-		thread = new Thread(Run);
+		Thread thread = new Thread(Run);
 		thread.IsBackground = true;
 		thread.Start(listener);
-	}
-
-	public static void Stop()
-	{
-		if (listener == null)
-		{
-			return;
-		}
-		HttpListener stopping = listener;
-		listener = null;
-		try
-		{
-			stopping.Stop();
-			stopping.Close();
-		}
-		catch (ObjectDisposedException)
-		{
-		}
-		if (thread != null && thread != Thread.CurrentThread)
-		{
-			thread.Join(2000);
-		}
-		thread = null;
 	}
 
 	static void Run(object state)
@@ -54,23 +28,7 @@ public static class GameServer
 		HttpListener own = (HttpListener)state;
 		while (own.IsListening)
 		{
-			HttpListenerContext context;
-			try
-			{
-				context = own.GetContext();
-			}
-			catch (HttpListenerException)
-			{
-				break;
-			}
-			catch (ObjectDisposedException)
-			{
-				break;
-			}
-			catch (InvalidOperationException)
-			{
-				break;
-			}
+			HttpListenerContext context = own.GetContext();
 			try
 			{
 				Answer(context);
@@ -111,30 +69,15 @@ public static class GameServer
 		{
 			data = File.ReadAllBytes(file);
 			response.StatusCode = 200;
-			response.ContentType = ContentType(name);
 		}
 		else
 		{
 			data = Encoding.UTF8.GetBytes("Not Found");
 			response.StatusCode = 404;
-			response.ContentType = "text/plain; charset=utf-8";
 		}
 		response.ContentLength64 = data.Length;
 		response.OutputStream.Write(data, 0, data.Length);
 		response.OutputStream.Close();
-	}
-
-	static string ContentType(string name)
-	{
-		switch (Path.GetExtension(name))
-		{
-		case ".xml":
-			return "text/xml; charset=utf-8";
-		case ".html":
-			return "text/html; charset=utf-8";
-		default:
-			return "text/plain; charset=utf-8";
-		}
 	}
 }
 

@@ -1,4 +1,4 @@
-// Replaces the unity-webview plugin's WebViewObject (stand-in): no native view; a loaded page's body reaches cb as the page's message.
+// Replaces the unity-webview plugin's WebViewObject (stand-in): no native view; prints its margins and visibility; a loaded page's body reaches cb as the page's message.
 using System.Collections;
 using UnityEngine;
 
@@ -7,12 +7,6 @@ public class WebViewObject : MonoBehaviour
 	public delegate void Callback(string msg);
 
 	Callback callback;
-	bool visibility;
-
-	public int marginLeft { get; private set; }
-	public int marginTop { get; private set; }
-	public int marginRight { get; private set; }
-	public int marginBottom { get; private set; }
 
 	public void Init(Callback cb)
 	{
@@ -32,26 +26,18 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetMargins(int left, int top, int right, int bottom)
 	{
-		marginLeft = left;
-		marginTop = top;
-		marginRight = right;
-		marginBottom = bottom;
+		Debug.Log("WebViewObject.SetMargins " + name + " " + left + ", " + top + ", " + right + ", " + bottom);
 	}
 
 	public void SetVisibility(bool v)
 	{
-		visibility = v;
-	}
-
-	public bool GetVisibility()
-	{
-		return visibility;
+		Debug.Log("WebViewObject.SetVisibility " + name + " " + v);
 	}
 
 	// No script runs in the page, so its body stands for the message the page would send.
 	IEnumerator Load(string url)
 	{
-		using (WWW www = new WWW(Engine.RedirectUrl(url)))
+		using (WWW www = new WWW(url))
 		{
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
