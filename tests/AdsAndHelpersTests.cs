@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 (AdManager), 29 (the other ad views and plug-ins), 31 (scrolling textures) and the forwarders
+/// Jobs 28 (AdManager), 29 (the other ad views and plug-ins, ActiveCloseButton among them), 31 (scrolling textures) and the forwarders
 /// and small behaviours of job 34 outside Result and MapEditor, then the rules they rest on: ads off,
 /// the wall modes, the tablet ids and where the web and native banners sit.
 /// </summary>
@@ -58,25 +58,6 @@ public class AdsAndHelpersTests : GameTest
 		{
 			got.Add("SideExit " + c.name);
 		}
-	}
-
-	// An earlier launch: the opening seen, the settings fetched a moment ago, ads on, no full-screen view.
-	static void SeenBefore()
-	{
-		PlayerPrefs.SetString("Opening", "OK");
-		PlayerPrefs.SetString("getSettingXmlTime", DateTime.Now.ToString());
-		PlayerPrefs.SetInt("actadRate", 1);
-		PlayerPrefs.SetString("adEnable", "adon");
-	}
-
-	// What GameManager leaves for the Result scene.
-	static void ShowResult(string map)
-	{
-		Session.SetString("MapName", map);
-		Session.SetBoolean("StageClear", true);
-		Session.SetInt("LimitTime", 100);
-		Session.SetInt(map + "LimitTime", 150);
-		Engine.LoadScene("Result");
 	}
 
 	static WebViewObject View(string name)
@@ -139,7 +120,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void GameSetsUpTheBannerAndIconNetworksFromTheSettingsAndPauseShowsTheIcons()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		PlayerPrefs.SetString("BannerMode", "imobile");
 		PlayerPrefs.SetString("IconadMode", "webview");
 		Stage("Map1-1");
@@ -167,11 +148,11 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void ResultSetsUpTheBigBannerNetworkAndSwapsItForTheResultBannerAfterTheDelay()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		PlayerPrefs.SetString("BigBannerMode", "webview");
 		PlayerPrefs.SetString("ResultBannerMode", "imobile");
 		PlayerPrefs.SetFloat("close_delay_time", 1f);
-		ShowResult("Map1-2");
+		ShowResult("Map1-2", true, 100);
 		Assert.Contains("AdManager__WebView_BigBanner_ON", Log);
 		Assert.Contains("GET /newalicecookie/adview.php?aid=10109&device=Mobile&os=android&sean=Result", GameServer.Requests);
 		WebViewObject big = View("webViewObjectBanner");
@@ -191,7 +172,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void ReleaseOverMoreAppOpensTheOfferWall()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		PlayerPrefs.SetString("WallMode", "adcrops");
 		TitleToStageSelect();
 		Assert.True(GameObject.Find("MoreApp").activeSelf);
@@ -209,7 +190,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void SceneChangesHideTheNativeBannersFirst()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		PlayerPrefs.SetString("TitleBannerMode", "imobile");
 		TitleToStageSelect();
 		Assert.Equal("StageSelect", Application.loadedLevelName);
@@ -384,7 +365,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void InstallCheckLoadsItsPageOutOfSightAndHidesItOnLeavingTheTitle()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		Engine.LoadScene("Title");
 		Frames(1);
 		WebViewObject check = View("InatalCheck");
@@ -538,7 +519,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void SelectedButtonStartsItsStageOfTheCurrentPage()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		TitleToStageSelect();
 		Tap("Next");
 		GameObject button = Build.Make("StageSelect3", GameObject.Find("Map2"));
@@ -579,7 +560,7 @@ public class AdsAndHelpersTests : GameTest
 	[Fact]
 	public void OfferWallFollowsTheStoredWallModeAndAnUnknownModeOpensNothing()
 	{
-		SeenBefore();
+		SeenBefore(true);
 		TitleToStageSelect();
 		AdManager manager = GameObject.Find("Ad").GetComponent<AdManager>();
 		PlayerPrefs.SetString("WallMode", "imobile");
@@ -613,7 +594,7 @@ public class AdsAndHelpersTests : GameTest
 			Engine.ScreenWidth = 640;
 			Engine.ScreenHeight = 960;
 		}
-		SeenBefore();
+		SeenBefore(true);
 		PlayerPrefs.SetString("BannerMode", "imobile");
 		PlayerPrefs.SetString("IconadMode", "imobile");
 		Stage("Map1-1");

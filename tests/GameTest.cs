@@ -112,9 +112,39 @@ public abstract class GameTest : IDisposable
 		Program.Tap(GameObject.Find(name));
 	}
 
-	protected static string Show(string name)
+	// What an earlier launch left: the opening seen, the settings fetched a moment ago (so the
+	// values set here stay), no full-screen ad view, and ads on or off.
+	protected static void SeenBefore(bool ads = false)
 	{
-		return Program.Show(name);
+		PlayerPrefs.SetString("Opening", "OK");
+		PlayerPrefs.SetString("getSettingXmlTime", DateTime.Now.ToString());
+		PlayerPrefs.SetInt("actadRate", 1);
+		PlayerPrefs.SetString("adEnable", ads ? "adon" : "adoff");
+	}
+
+	// What GameManager leaves in Session before it loads Result (Map1-2's limit is 150).
+	protected static void ShowResult(string map, bool clear, int used = 0)
+	{
+		Session.SetString("MapName", map);
+		Session.SetBoolean("StageClear", clear);
+		Session.SetInt("LimitTime", used);
+		Session.SetInt(map + "LimitTime", 150);
+		Engine.LoadScene("Result");
+	}
+
+	protected static MapGenerator Generator()
+	{
+		return (MapGenerator)UnityEngine.Object.FindObjectOfType(typeof(MapGenerator));
+	}
+
+	protected static bool Enabled(string button)
+	{
+		return GameObject.Find(button).GetComponent<UIButton>().isEnabled;
+	}
+
+	protected static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
 	}
 
 	public void Dispose()

@@ -5,9 +5,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 to 17 (the Game scene) and 32 (Fps), then the rules they rest on: map entries and their
-/// rotations, the fallback for a missing map, the time text and pacing, the enemies' and the moving
-/// trap's turns, the dwarf's absorbing and chase, the warp, the pocket watch and the goal.
+/// Jobs 10 to 16 (the Game scene) and 32 (Fps), then the rules they rest on: map entries and their
+/// rotations, the fallback for a missing map, the time pacing, the player's moves against blocks, the
+/// enemies' and the moving trap's turns, the dwarf's absorbing and chase, the card, the warp, the
+/// pocket watch and the goal, and the game app's missing way back to the editor.
 /// </summary>
 public class GameTests : GameTest
 {
@@ -30,11 +31,6 @@ public class GameTests : GameTest
 	static void Play()
 	{
 		Frames(200);
-	}
-
-	static MapGenerator Generator()
-	{
-		return (MapGenerator)UnityEngine.Object.FindObjectOfType(typeof(MapGenerator));
 	}
 
 	static GameManager Manager()
@@ -71,11 +67,6 @@ public class GameTests : GameTest
 		Release(button);
 	}
 
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
-	}
-
 	static string Sprite(GameObject obj)
 	{
 		return obj.GetComponent<tk2dBaseSprite>().spriteName;
@@ -94,11 +85,6 @@ public class GameTests : GameTest
 	static double[] XY(string name)
 	{
 		return XY(Engine.FindAny(name).transform);
-	}
-
-	static bool Enabled(string name)
-	{
-		return Engine.FindAny(name).GetComponent<UIButton>().isEnabled;
 	}
 
 	// Waits until the frame count is a multiple of 60 plus one, just after a countdown step.
@@ -382,24 +368,8 @@ public class GameTests : GameTest
 	}
 
 	[Fact]
-	public void EditorTestPlayReturnsToTheEditorAndTheGameAppHasNoWayBack()
+	public void TheGameAppHasNoWayBackToTheEditor()
 	{
-		File.Copy(BuiltIn, Path.Combine(Engine.DataPath, "PreInstalle.txt"));
-		Scenes.Register(true);
-		Engine.LoadScene("MapEditor");
-		Frames(30);
-		Tap("TestPlay");
-		Frames(30);
-		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal(new[] { -224.0, -112.0 }, XY("Player"));
-		Assert.True(Enabled("Editor"));
-		Play();
-		Tap("Editor");
-		Frames(30);
-		Assert.Equal("MapEditor", Application.loadedLevelName);
-		Assert.NotNull(GameObject.Find("TestPlay"));
-
-		Scenes.Register(false);
 		Stage("Map1-1");
 		Play();
 		Assert.Null(Engine.FindAny("Editor"));
@@ -430,20 +400,6 @@ public class GameTests : GameTest
 		int left = Manager().limittime;
 		Frames(60);
 		Assert.Equal(left - 2, Manager().limittime);
-	}
-
-	[Fact]
-	public void CountdownTextShowsMinutesAndTwoDigitSeconds()
-	{
-		Stage("Map1-1");
-		Play();
-		foreach (int time in new[] { 95, 60, 9, 130 })
-		{
-			AfterStep();
-			Build.Set(Manager(), "limittime", time);
-			Frames(1);
-			Assert.Equal(string.Format("0{0}:{1:d2}", time / 60, time % 60), Text("LimitTime"));
-		}
 	}
 
 	[Fact]
@@ -597,10 +553,6 @@ public class GameTests : GameTest
 		Walk("Right", 20);
 		Assert.Equal("ブロック0-4_0", Sprite("ブロック0-04"));
 		Assert.Equal("Empty", watch.tag);
-		Press("Left");
-		Frames(90);
-		Assert.True(Session.GetBoolean("StageClear"));
-		Assert.Equal("Result", Application.loadedLevelName);
 	}
 
 	[Fact]

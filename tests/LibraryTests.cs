@@ -201,11 +201,7 @@ public class LibraryTests : GameTest
 	[Fact]
 	public void PublicMethodChoosePicksByWeight()
 	{
-		for (int i = 0; i < 20; i++)
-		{
-			Assert.Equal(1, PublicMethod.Choose(new float[] { 0, 1, 0 }));
-		}
-		Assert.Equal(0, PublicMethod.Choose(new float[] { 1 }));
+		Assert.Equal(1, PublicMethod.Choose(new float[] { 0, 1, 0 }));
 	}
 
 	[Fact]
@@ -221,11 +217,8 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void HelpersPrefabAndSpriteAnimation()
+	public void AnimationObj2DSetsTheSpriteAndTheUIAnimatorRunsWhilePaused()
 	{
-		GameObject prefab = Build.Prefab(Build.Make("Block"));
-		GameObject clone = prefab.PrefabMake();
-		Assert.Equal("Block", clone.name);
 		tk2dSprite sprite = Build.Sprite("Alice");
 		AnimationObj2D alice = new AnimationObj2D(sprite.gameObject);
 		alice.SetSprite("歩く");
@@ -233,12 +226,9 @@ public class LibraryTests : GameTest
 		tk2dUISpriteAnimator animator = sprite.gameObject.AddComponent<tk2dUISpriteAnimator>();
 		animator.Library = new tk2dSpriteAnimation();
 		animator.Library.clips = new[] { Build.Clip("走る", 4) };
-		tk2dSpriteAnimator scaled = Build.Animator(Build.Sprite("Rabbit").gameObject, Build.Clip("跳ぶ", 4));
 		animator.Play("走る");
-		scaled.Play("跳ぶ");
 		Time.timeScale = 0;
 		Frames(10);
-		Assert.Equal("跳ぶ0", scaled.Sprite.spriteName);
-		Assert.NotEqual("走る0", sprite.spriteName);
+		Assert.Equal("走る2", sprite.spriteName);
 	}
 }

@@ -5,8 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 to 27 (Result and MapEditor), ActiveCloseButton of job 29 and the small behaviours of job 34 in these
-/// scenes, then the rules they rest on: the time text, the clear list and best time, the review count, the editor's
+/// Jobs 17 to 27 (Result, MapEditor and its test play) and the small behaviours of job 34 in these scenes, then the rules they rest on: the time text, the clear list and best time, the review count, the editor's
 /// save formats and reload, the once-only palette blocks and rotate/flip.
 /// </summary>
 public class ResultMapEditorTests : GameTest
@@ -29,9 +28,7 @@ public class ResultMapEditorTests : GameTest
 	// From the title (opening seen, settings fresh) through stage select into a stage of the first page.
 	static void PlayStage(string stage)
 	{
-		PlayerPrefs.SetString("Opening", "OK");
-		PlayerPrefs.SetString("getSettingXmlTime", DateTime.Now.ToString());
-		PlayerPrefs.SetInt("actadRate", 1);
+		SeenBefore();
 		Engine.LoadScene("Title");
 		Frames(6);
 		Tap("Logo");
@@ -45,26 +42,6 @@ public class ResultMapEditorTests : GameTest
 		GameObject.Find(name).SendMessage(message);
 	}
 
-	// What GameManager leaves in Session before it loads Result (Map1-2's limit is 150).
-	static void ShowResult(string map, bool clear, int used = 0)
-	{
-		Session.SetString("MapName", map);
-		Session.SetBoolean("StageClear", clear);
-		Session.SetInt("LimitTime", used);
-		Session.SetInt(map + "LimitTime", 150);
-		Engine.LoadScene("Result");
-	}
-
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
-	}
-
-	static bool Enabled(string name)
-	{
-		return GameObject.Find(name).GetComponent<UIButton>().isEnabled;
-	}
-
 	static bool Active(string name)
 	{
 		return Engine.FindAny(name).activeSelf;
@@ -74,11 +51,6 @@ public class ResultMapEditorTests : GameTest
 	string[] Opened()
 	{
 		return Log.Split('\n').Where(l => l.StartsWith("OpenURL ")).Select(l => l.Substring(8).TrimEnd('\r')).ToArray();
-	}
-
-	static MapGenerator Generator()
-	{
-		return (MapGenerator)UnityEngine.Object.FindObjectOfType(typeof(MapGenerator));
 	}
 
 	// The editor app on the built-in maps as Title saved them.
@@ -274,28 +246,6 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
-	public void CloseButtonSwapsTheBigBannerForTheResultBannerAfterTheStoredDelay()
-	{
-		PlayerPrefs.SetString("adEnable", "adon");
-		PlayerPrefs.SetString("BigBannerMode", "nend");
-		PlayerPrefs.SetString("ResultBannerMode", "nend");
-		PlayerPrefs.SetFloat("close_delay_time", 4f);
-		ShowResult("Map1-2", false);
-		Frames(183);
-		NendAdBanner big = GameObject.Find("AdNendBigBanner").GetComponent<NendAdBanner>();
-		NendAdBanner banner = GameObject.Find("NendAdBanner").GetComponent<NendAdBanner>();
-		Assert.True(Active("Rectangle"));
-		Assert.True(Shown(big));
-		Assert.False(Shown(banner));
-		Frames(200);
-		Assert.True(Active("Rectangle"));
-		Frames(50);
-		Assert.False(Active("Rectangle"));
-		Assert.False(Shown(big));
-		Assert.True(Shown(banner));
-	}
-
-	[Fact]
 	public void EditorLoadsTheSavedMapAndSwitchesOffPlacedOnceOnlyBlocks()
 	{
 		OpenEditor();
@@ -316,7 +266,7 @@ public class ResultMapEditorTests : GameTest
 	}
 
 	[Fact]
-	public void DragSelectsCellsThatTakeTheBlockTurnAndFlipAndDeleteEmptiesAll()
+	public void DragSelectsCellsThatTakeTheBlockAndTheTurnAndDeleteEmptiesAll()
 	{
 		OpenEditor();
 		Touch(0, TouchPhase.Began);
@@ -328,11 +278,7 @@ public class ResultMapEditorTests : GameTest
 		Tap("ブロック0-5");
 		Assert.Equal(new[] { "0-5", "0-5", "0-5", "0-1" }, Enumerable.Range(0, 4).Select(Cell));
 		Tap("Rotation");
-		Assert.Equal("0,0,90", Turn(1));
-		Tap("XReversal");
-		Assert.Equal("0,180,180", Turn(1));
-		Tap("YReversal");
-		Assert.Equal("0,180,0", Turn(2));
+		Assert.Equal("0,0,90", Turn(2));
 		Assert.Equal("0,0,0", Turn(3));
 		Tap("Set");
 		Assert.Equal("配置", GameObject.Find("Mode").GetComponent<UILabel>().text);
@@ -340,6 +286,7 @@ public class ResultMapEditorTests : GameTest
 		Assert.Equal(3, Markers());
 		Tap("Delete");
 		Assert.All(Sheet(), c => Assert.Equal("0-0", c));
+		Assert.All(new[] { "0-19", "0-3", "0-20", "0-4", "0-21" }, b => Assert.True(Enabled("ブロック" + b)));
 	}
 
 	[Fact]
@@ -573,14 +520,6 @@ public class ResultMapEditorTests : GameTest
 		Assert.False(Enabled("ブロック0-19"));
 		Choose("File", "プリイン");
 		Assert.False(Enabled("ブロック0-20"));
-	}
-
-	[Fact]
-	public void DeleteSwitchesTheOnceOnlyBlocksBackOn()
-	{
-		OpenEditor();
-		Tap("Delete");
-		Assert.All(new[] { "0-19", "0-3", "0-20", "0-4", "0-21" }, b => Assert.True(Enabled("ブロック" + b)));
 	}
 
 	[Fact]

@@ -15,26 +15,12 @@ public class TitleStageSelectTests : GameTest
 	static readonly Color Pink = new Color(1f, 0.85f, 0.9f, 1f);
 	static readonly Color Blue = new Color(0.85f, 0.9f, 1f, 1f);
 
-	// What an earlier launch left: the opening seen, the settings fetched a moment ago (so the
-	// values set here stay) and no full-screen ad view.
-	static void SeenBefore()
-	{
-		PlayerPrefs.SetString("Opening", "OK");
-		PlayerPrefs.SetString("getSettingXmlTime", DateTime.Now.ToString());
-		PlayerPrefs.SetInt("actadRate", 1);
-	}
-
 	static void StorePack(int id, string package, string name)
 	{
 		string ids = PlayerPrefs.GetString("PackageID", string.Empty);
 		PlayerPrefs.SetString("PackageID", ids == string.Empty ? id.ToString() : ids + "," + id);
 		PlayerPrefs.SetString("Package_" + id, package);
 		PlayerPrefs.SetString("PackageName_" + id, name);
-	}
-
-	static bool Enabled(string button)
-	{
-		return GameObject.Find(button).GetComponent<UIButton>().isEnabled;
 	}
 
 	static string StageName()
@@ -63,11 +49,6 @@ public class TitleStageSelectTests : GameTest
 	{
 		Vector3 p = Engine.FindAny(name).transform.position;
 		return new[] { Math.Round(p.x, 2), Math.Round(p.y, 2) };
-	}
-
-	static MapGenerator Generator()
-	{
-		return (MapGenerator)UnityEngine.Object.FindObjectOfType(typeof(MapGenerator));
 	}
 
 	static int SettingsRequests()
@@ -139,9 +120,9 @@ public class TitleStageSelectTests : GameTest
 		Assert.Contains("OpenURL http://games.example/newalicecookie/routecheck.php?myHash=" + hash, Log);
 		Restart();
 		Frames(6);
-		Assert.Single(GameServer.Requests.Where(r => r.StartsWith("POST /newalicecookie/regist_info.php")));
+		Assert.Single(GameServer.Requests, r => r.StartsWith("POST /newalicecookie/regist_info.php"));
 		Assert.Contains("aso__icOK", Log);
-		Assert.Single(Log.Split('\n').Where(l => l.StartsWith("OpenURL")));
+		Assert.Single(Log.Split('\n'), l => l.StartsWith("OpenURL"));
 	}
 
 	[Fact]
@@ -207,7 +188,7 @@ public class TitleStageSelectTests : GameTest
 	}
 
 	[Fact]
-	public void StagePagesTurnByArrowsAndDragAndTheLastPageIsRemembered()
+	public void StagePagesTurnByTheArrowsThatSwitchOffAtTheEnds()
 	{
 		SeenBefore();
 		TitleToStageSelect();
@@ -224,21 +205,10 @@ public class TitleStageSelectTests : GameTest
 		Tap("Next");
 		Assert.Equal("STAGE3", StageName());
 		Assert.False(Enabled("Next"));
-		// A drag ends with the centring on the page it settled on.
-		GameObject.Find("Grid").GetComponent<UICenterOnChild>().CenterOn(GameObject.Find("Map2").transform);
-		Assert.Equal("STAGE2", StageName());
-		Assert.True(Enabled("Next"));
-		Tap("Stage3");
-		Frames(3);
-		Assert.Equal("Game", Application.loadedLevelName);
-		GameObject.Find("GameManager").SendMessage("StageSelect");
-		Frames(5);
-		Assert.Equal("StageSelect", Application.loadedLevelName);
-		Assert.Equal("STAGE2", StageName());
 	}
 
 	[Fact]
-	public void DraggingThePagesPastHalfAPageTurnsThemAndAShortDragComesBack()
+	public void DraggingThePagesPastHalfAPageTurnsThemAShortDragComesBackAndTheLastPageIsRemembered()
 	{
 		SeenBefore();
 		TitleToStageSelect();
@@ -258,7 +228,10 @@ public class TitleStageSelectTests : GameTest
 		Assert.True(Enabled("Next"));
 		Tap("Stage1");
 		Assert.Equal(1, Session.GetInt("StageNumber"));
-		Assert.Equal("Map2-1", Session.GetString("MapName"));
+		Frames(3);
+		GameObject.Find("GameManager").SendMessage("StageSelect");
+		Frames(5);
+		Assert.Equal("STAGE2", StageName());
 	}
 
 	[Fact]
@@ -359,11 +332,7 @@ public class TitleStageSelectTests : GameTest
 	public void FadeManagerChangesScenesWithAndWithoutFadesAndDimsHalfway()
 	{
 		SeenBefore();
-		PlayerPrefs.SetString("adEnable", "adon");
-		PlayerPrefs.SetString("TitleBannerMode", "imobile");
 		TitleToStageSelect();
-		Assert.Equal("StageSelect", Application.loadedLevelName);
-		Assert.Contains("AdManager__imobile_Bana_Hide&Destroy", Log);
 		tk2dSprite black = Engine.FindAny("BlackTexture").GetComponent<tk2dSprite>();
 		Assert.False(black.gameObject.activeSelf);
 		FadeManager.SetHalfTexture(true);
