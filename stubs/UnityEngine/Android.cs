@@ -45,12 +45,6 @@ namespace UnityEngine
 			Print(methodName, args);
 		}
 
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			Print(methodName, args);
-			return Answer<T>("java.lang.Object");
-		}
-
 		public T GetStatic<T>(string fieldName)
 		{
 			Print(fieldName, null);
@@ -67,7 +61,6 @@ namespace UnityEngine
 			case "widthPixels": v = Engine.ScreenWidth; break;
 			case "heightPixels": v = Engine.ScreenHeight; break;
 			case "xdpi": case "ydpi": v = 320f; break;
-			case "density": v = 2f; break;
 			default: return Answer<T>("java.lang.Object");
 			}
 			return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
@@ -77,8 +70,6 @@ namespace UnityEngine
 		{
 			if (typeof(T) == typeof(AndroidJavaObject))
 				return (T)(object)new AndroidJavaObject(javaClass, true);
-			if (typeof(T) == typeof(string))
-				return (T)(object)"";
 			return default(T);
 		}
 

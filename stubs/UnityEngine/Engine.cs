@@ -126,9 +126,7 @@ namespace UnityEngine
 
 		public static void Touch(Vector2 position, TouchPhase phase)
 		{
-			Touch t = new Touch(position, phase);
-			t.fingerId = nextTouches.Count;
-			nextTouches.Add(t);
+			nextTouches.Add(new Touch(position, phase));
 		}
 
 		public static void ApplicationPause(bool paused)
@@ -171,7 +169,6 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			pendingDestroy.Clear();
-			delayed.Clear();
 			pendingLevel = null;
 			coroutines.Clear();
 			invokes.Clear();
@@ -328,29 +325,16 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
 			if (obj == null)
 				return;
-			if (delay > 0f) {
-				delayed.Add(new KeyValuePair<Object, double>(obj, time + delay));
-				return;
-			}
 			if (!pendingDestroy.Contains(obj))
 				pendingDestroy.Add(obj);
 		}
 
-		static List<KeyValuePair<Object, double>> delayed = new List<KeyValuePair<Object, double>>();
-
 		static void DestroyPending()
 		{
-			foreach (KeyValuePair<Object, double> d in delayed.ToArray()) {
-				if (time >= d.Value - 1e-5) {
-					delayed.Remove(d);
-					if (!pendingDestroy.Contains(d.Key))
-						pendingDestroy.Add(d.Key);
-				}
-			}
 			while (pendingDestroy.Count > 0) {
 				Object obj = pendingDestroy[0];
 				pendingDestroy.RemoveAt(0);
@@ -436,14 +420,14 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name, object arg, bool hasArg)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name)
 		{
 			foreach (MethodInfo m in Methods(owner.GetType(), name)) {
-				if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType) || m.GetParameters().Length != (hasArg ? 1 : 0))
+				if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType) || m.GetParameters().Length != 0)
 					continue;
 				IEnumerator routine;
 				try {
-					routine = (IEnumerator)m.Invoke(owner, hasArg ? new[] { arg } : null);
+					routine = (IEnumerator)m.Invoke(owner, null);
 				} catch (Exception e) {
 					LogException(e);
 					return null;

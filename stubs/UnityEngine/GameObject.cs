@@ -12,10 +12,6 @@ namespace UnityEngine
 		string objectTag = "Untagged";
 		int objectLayer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -31,7 +27,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public int layer {
 			get { return objectLayer; }
@@ -65,10 +60,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true)) {
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 }) {
-					if (t != null && (object)GetComponent(t) == null)
-						AddComponent(t);
-				}
+				if (rc.m_Type0 != null && (object)GetComponent(rc.m_Type0) == null)
+					AddComponent(rc.m_Type0);
 			}
 			Component c = AddComponentRaw(componentType);
 			Engine.Sync(this);
@@ -125,17 +118,8 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Trim('/').Split('/');
 			foreach (GameObject go in Engine.objects) {
-				if (go.destroyed || !go.activeInHierarchy || go.name != path[path.Length - 1])
-					continue;
-				Transform t = go.trans;
-				bool match = true;
-				for (int i = path.Length - 2; i >= 0 && match; i--) {
-					t = t.parent;
-					match = t != null && t.gameObject.name == path[i];
-				}
-				if (match && (!name.StartsWith("/") || t.parent == null))
+				if (!go.destroyed && go.activeInHierarchy && go.name == name)
 					return go;
 			}
 			return null;

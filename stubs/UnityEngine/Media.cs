@@ -26,11 +26,6 @@ namespace UnityEngine
 			playingUntil = Engine.time + clip.length;
 			return true;
 		}
-
-		public void Stop()
-		{
-			playingUntil = -1;
-		}
 	}
 
 	public class AudioClip : Object

@@ -49,13 +49,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		bool trigger;
-
-		public bool isTrigger {
-			get { return trigger; }
-			set { trigger = value; }
-		}
-
 		internal virtual Bounds Box() { return new Bounds(transform.position, Vector3.zero); }
 	}
 
@@ -85,8 +78,6 @@ namespace UnityEngine
 	{
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
 		public RigidbodyConstraints constraints { get; set; }
 		public Vector3 velocity { get; set; }
@@ -105,39 +96,29 @@ namespace UnityEngine
 		public Collider collider { get { return other; } }
 		public GameObject gameObject { get { return other.gameObject; } }
 		public Transform transform { get { return other.transform; } }
-		public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit
 	{
 		internal Collider hitCollider;
 		internal Vector3 hitPoint;
-		internal float hitDistance;
 
 		public Collider collider { get { return hitCollider; } }
 		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
 		public Vector3 point { get { return hitPoint; } }
-		public float distance { get { return hitDistance; } }
 	}
 
 	public struct RaycastHit2D
 	{
 		internal Collider2D hitCollider;
-		internal Vector2 hitPoint;
-		internal float hitDistance;
 
 		public Collider2D collider { get { return hitCollider; } }
 		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
-		public Vector2 point { get { return hitPoint; } }
-		public float distance { get { return hitDistance; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.hitCollider != null; }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = ~0;
 
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
@@ -171,7 +152,6 @@ namespace UnityEngine
 					if (Enter(col.bounds, origin, dir, true, out t) && t >= 0f && t <= best) {
 						best = t;
 						hitInfo.hitCollider = col;
-						hitInfo.hitDistance = t;
 						hitInfo.hitPoint = origin + dir * t;
 					}
 				}
@@ -243,8 +223,6 @@ namespace UnityEngine
 					best = t;
 					z = cz;
 					hit.hitCollider = col;
-					hit.hitDistance = t;
-					hit.hitPoint = origin + dir * t;
 				}
 			}
 			return hit;

@@ -44,27 +44,12 @@ namespace UnityEngine
 			Console.WriteLine(message == null ? "Null" : message.ToString());
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			Log(message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogError(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogError(object message, Object context)
 		{
 			Log(message);
 		}
@@ -182,16 +167,10 @@ namespace UnityEngine
 		{
 			this.position = position;
 			this.phase = phase;
-			fingerId = 0;
-			deltaPosition = Vector2.zero;
-			tapCount = 1;
 		}
 
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; private set; }
-		public Vector2 deltaPosition { get; private set; }
 		public TouchPhase phase { get; private set; }
-		public int tapCount { get; private set; }
 	}
 
 	public static class Input
@@ -225,8 +204,7 @@ namespace UnityEngine
 	// Fetches at once in the constructor, so it is done when first yielded.
 	public sealed class WWW : IDisposable
 	{
-		string requestUrl, body = "", failure;
-		byte[] content = new byte[0];
+		string body = "", failure;
 
 		public WWW(string url) : this(url, (WWWForm)null)
 		{
@@ -234,7 +212,6 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			requestUrl = url;
 			try {
 				WebRequest request = WebRequest.Create(Engine.RedirectUrl(url));
 				request.Timeout = 15000;
@@ -265,18 +242,11 @@ namespace UnityEngine
 		void Read(WebResponse response)
 		{
 			using (Stream s = response.GetResponseStream())
-			using (MemoryStream m = new MemoryStream()) {
-				s.CopyTo(m);
-				content = m.ToArray();
-			}
-			body = new StreamReader(new MemoryStream(content), Encoding.UTF8, true).ReadToEnd();
+				body = new StreamReader(s, Encoding.UTF8, true).ReadToEnd();
 		}
 
-		public string url { get { return requestUrl; } }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string text { get { return body; } }
-		public byte[] bytes { get { return content; } }
 		public string error { get { return failure; } }
 
 		public void Dispose()

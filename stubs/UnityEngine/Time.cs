@@ -10,7 +10,6 @@ namespace UnityEngine
 		static float maxDelta = 0.3333333f;
 
 		public static float deltaTime { get { return Engine.FrameTime * Engine.timeScale; } }
-		public static float time { get { return (float)Engine.time; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
@@ -55,7 +54,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 
 	public static class Resources

@@ -1,11 +1,10 @@
 // Stand-in for the engine (UnityEngine): Transform, the parent/child tree with local and world position, rotation and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -45,11 +44,6 @@ namespace UnityEngine
 		public Quaternion rotation {
 			get { return parentTransform != null ? parentTransform.rotation * rot : rot; }
 			set { rot = parentTransform != null ? Quaternion.Inverse(parentTransform.rotation) * value : value; }
-		}
-
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale {
@@ -119,19 +113,9 @@ namespace UnityEngine
 			return t;
 		}
 
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
-		}
-
 		public void Rotate(Vector3 eulerAngles)
 		{
 			rot = rot * Quaternion.Euler(eulerAngles);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle));
 		}
 
 		public Vector3 TransformPoint(Vector3 p)
