@@ -33,7 +33,6 @@ public static class Common
 		GameObject obj = Build.Make("Main Camera", null, 0, 0, "MainCamera");
 		obj.transform.position = new Vector3(0, 0, -100);
 		Camera camera = obj.AddComponent<Camera>();
-		camera.orthographic = true;
 		camera.orthographicSize = Engine.ScreenHeight * 0.5f;
 
 		FadeManager fade = Build.Make("FadeManager").AddComponent<FadeManager>();

@@ -20,7 +20,6 @@ public static class MapEditorScene
 		GameObject view = Build.Make("MapCamera");
 		view.transform.position = new Vector3(0, 0, -10);
 		Camera camera = view.AddComponent<Camera>();
-		camera.orthographic = true;
 		camera.orthographicSize = 1;
 		UICamera mapcamera = view.AddComponent<UICamera>();
 

@@ -92,7 +92,6 @@ public class AdsAndHelpersTests : GameTest
 		GameObject obj = Build.Make("Main Camera", null, 0, 0, "MainCamera");
 		obj.transform.position = new Vector3(0, 0, -100);
 		Camera camera = obj.AddComponent<Camera>();
-		camera.orthographic = true;
 		camera.orthographicSize = Engine.ScreenHeight * 0.5f;
 		return camera;
 	}
