@@ -235,12 +235,6 @@ namespace UnityEngine
 		public Vector3 min { get { return c - ext; } }
 		public Vector3 max { get { return c + ext; } }
 
-		public bool Intersects(Bounds o)
-		{
-			Vector3 lo = min, hi = max, olo = o.min, ohi = o.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
 		public override string ToString() { return "Center: " + c + ", Extents: " + ext; }
 	}
 
