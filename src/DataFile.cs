@@ -40,13 +40,15 @@ public class DataFile : MonoBehaviour
 		{
 			yield return www;
 			
-			if ( www.isDone )
+			if ( www.isDone && string.IsNullOrEmpty( www.error ) )
 			{
 				data = www.text;
 			}
 			else
 			{
+				// A failed download leaves the save file as it was.
 				Debug.LogWarning ( "エラー : " + www.error );
+				yield break;
 			}
 		}
 

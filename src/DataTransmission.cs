@@ -86,7 +86,7 @@ public class DataTransmission : MonoBehaviour
 			yield return www;
 			
 			// The server reply is only logged; nothing is read from it.
-			if ( www.isDone )
+			if ( www.isDone && string.IsNullOrEmpty( www.error ) )
 			{
 				Debug.Log ( "成功 : " + www.text );
 			}

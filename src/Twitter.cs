@@ -82,7 +82,7 @@ public class Twitter : MonoBehaviour
 		
 		yield return www;
 
-		if (www.isDone)
+		if (www.isDone && string.IsNullOrEmpty(www.error))
 		{
 			Debug.Log (www.text);	
 			
@@ -125,7 +125,7 @@ public class Twitter : MonoBehaviour
 		{
 			yield return www;
 
-			if (www.isDone)
+			if (www.isDone && string.IsNullOrEmpty(www.error))
 			{
 				
 				SocialConnector.Check();

@@ -74,7 +74,7 @@ public class WebDownLoader : MonoBehaviour
 		string packageid = PlayerPrefs.GetString( "PackageID", string.Empty );
 		Debug.Log ("DownLoad-------->packageid = " + packageid);
 		// A new id is added and the list is re-sorted as numbers, e.g. "3,12" plus "7" gives
-		// "3,7,12". Ids must be integers or ToInt32 throws.
+		// "3,7,12". An id that is not an integer is dropped from the list.
 		if(System.Array.IndexOf( packageid.Split( ',' ), data[1].Split('=')[1] ) < 0)
 		{
 			PlayerPrefs.SetString( "PackageID", packageid == string.Empty ? data[1].Split('=')[1] : packageid + "," + data[1].Split('=')[1] );
@@ -82,8 +82,9 @@ public class WebDownLoader : MonoBehaviour
 			PlayerPrefs.SetString( "PackageName_"+data[1].Split('=')[1], data[2].Split('=')[1] );
 			string[] packageids = PlayerPrefs.GetString( "PackageID" ).Split( ',' );
 			List <int> temp = new List<int>();
+			int n;
 			for( int i = 0; i < packageids.Length; ++ i )
-				temp.Add( System.Convert.ToInt32( packageids[ i ] ) );
+				if( int.TryParse( packageids[ i ], out n ) ) temp.Add( n );
 			temp.Sort();
 			for( int i = 0; i < temp.Count; ++ i )
 							Debug.Log( temp[ i ] );
@@ -100,7 +101,6 @@ public class WebDownLoader : MonoBehaviour
 		List<string> tempdata = new List<string>();
 		string plitext = string.Empty;
 		string path = Application.persistentDataPath + "/DownLoad.txt";
-		bool file = false;
 		StringBuilder plidata = new StringBuilder();
 		if(DataFile.FileExists(path))
 		{
@@ -109,7 +109,7 @@ public class WebDownLoader : MonoBehaviour
 				try
 				{
 					// File lines whose key matches an incoming key are replaced; other lines are
-					// kept.
+					// kept. The matched keys are not appended again below.
 					while (reader.Peek() >= 0) 
 					{
 						string buff = reader.ReadLine();
@@ -120,9 +120,7 @@ public class WebDownLoader : MonoBehaviour
 							string pli_key = buff.Split('=')[ 0 ];
 							if( pli_key == key )
 							{
-								// Once any key matches, none of the incoming pairs are appended
-								// below or passed to DataFile.SetData.
-								file = true;
+								tempdata.Add( key );
 								buff = key + "=" + value;
 							}
 						}
@@ -139,19 +137,18 @@ public class WebDownLoader : MonoBehaviour
 		}
 		StringBuilder adddata = new StringBuilder();
 		string addtext = string.Empty;
-		if( !file )
+		for( int i = 3; i < data.Length; ++ i )
 		{
-			for( int i = 3; i < data.Length; ++ i )
-			{
-				string key = data[ i ].Split('=')[ 0 ];
-				string value = data[ i ].Split('=')[ 1 ];
-				DataFile.SetData( key, value );
-				adddata.Append( key );
-				adddata.Append( "=" );
-				adddata.AppendLine( value );
-			}
-			addtext = adddata.ToString().TrimEnd( ',' );
+			string key = data[ i ].Split('=')[ 0 ];
+			string value = data[ i ].Split('=')[ 1 ];
+			DataFile.SetData( key, value );
+			if( tempdata.Contains( key ) )
+				continue;
+			adddata.Append( key );
+			adddata.Append( "=" );
+			adddata.AppendLine( value );
 		}
+		addtext = adddata.ToString().TrimEnd( ',' );
 		// The whole file is rewritten with the kept lines followed by any new pairs.
 		string newdata = plitext + addtext;
 		DataFile.DownLoadCreate( path, newdata );

@@ -115,6 +115,13 @@ public class LibraryTests : GameTest
 		Assert.Equal("0-1-0-0-0", DataFile.GetData("Map1-1"));
 		Assert.Equal("0-2-0-0-0", DataFile.GetData("Map9-1"));
 		Assert.Equal("90", DataFile.GetData("Map4-1Time"));
+		// A download that fails leaves the save file as it was.
+		IEnumerator failed = DataFile.StageDL(Common.ServerUrl + "missing.txt", path + "/PreInstalle.txt");
+		while (failed.MoveNext())
+		{
+		}
+		Assert.True(DataFile.Load(path));
+		Assert.Equal("0-1-0-0-0", DataFile.GetData("Map1-1"));
 	}
 
 	[Fact]

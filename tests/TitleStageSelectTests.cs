@@ -357,8 +357,12 @@ public class TitleStageSelectTests : GameTest
 	{
 		SeenBefore();
 		StorePack(12, "STAGE12", "Map12");
-		File.WriteAllText(Path.Combine(Engine.DataPath, "DownLoad.txt"), "Map12-1Time=90\n");
+		File.WriteAllText(Path.Combine(Engine.DataPath, "DownLoad.txt"), "Map12-1Time=90\nMap4-1Time=60\n");
 		TitleToStageSelect();
+		// A page message whose id is not a number adds no page and stops no later download.
+		GameObject.Find("WebDownLoader").SendMessage("readFromStageSelect", "Package=STAGEX&PackageID=x&PackageName=MapX&MapX-1Time=60");
+		Frames(150);
+		Assert.Equal("12", PlayerPrefs.GetString("PackageID"));
 		Tap("MoreGame");
 		Frames(150);
 		Assert.Equal("4,12", PlayerPrefs.GetString("PackageID"));
@@ -366,12 +370,14 @@ public class TitleStageSelectTests : GameTest
 		Tap("Next");
 		Assert.Equal("STAGE12", StageName());
 		string path = Path.Combine(Engine.DataPath, "DownLoad.txt");
-		Assert.Equal(5, File.ReadAllLines(path).Length);
-		Assert.StartsWith("Map12-1Time=90", File.ReadAllText(path));
+		string[] lines = File.ReadAllLines(path);
+		Assert.Equal(new[] { "Map12-1Time", "Map4-1Time", "MapX-1Time", "Map4-1", "Map4-2", "Map4-2Time" }, lines.Select(l => l.Split('=')[0]));
+		Assert.Equal(new[] { "Map12-1Time=90", "Map4-1Time=150" }, lines.Take(2));
+		Assert.Equal("180", DataFile.GetData("Map4-2Time"));
 		Tap("MoreGame");
 		Frames(150);
 		Assert.Equal("4,12", PlayerPrefs.GetString("PackageID"));
-		Assert.Equal(5, File.ReadAllLines(path).Length);
+		Assert.Equal(6, File.ReadAllLines(path).Length);
 		Assert.Equal(5, GameObject.Find("Grid").transform.childCount);
 	}
 
