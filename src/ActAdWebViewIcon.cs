@@ -47,8 +47,8 @@ public class ActAdWebViewIcon : MonoBehaviour {
 			Debug.Log ("AdWebViewIcon==DispStart");
 			
 			// Query values go to the ad page. os is sent as its enum number (Android 1, iOS 2).
-			UrlAdWebViewIcon +=	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
-			Debug.Log ("UrlAdWebViewIcon=="+UrlAdWebViewIcon);
+			string url = UrlAdWebViewIcon +	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
+			Debug.Log ("UrlAdWebViewIcon=="+url);
 			
 			webViewObjectIcon = (new GameObject("webViewObjectIcon")).AddComponent<WebViewObject>();
 			webViewObjectIcon.Init(
@@ -57,7 +57,7 @@ public class ActAdWebViewIcon : MonoBehaviour {
 				}
 				);
 			
-			webViewObjectIcon.LoadURLWithData(UrlAdWebViewIcon
+			webViewObjectIcon.LoadURLWithData(url
 			                                  );
 			// SetMargins takes insets from each screen edge. Screen y runs bottom-up, so the top
 			// inset is Screen.height minus the sprite's top edge.

@@ -44,8 +44,8 @@ public class ActAdWebViewbana : MonoBehaviour {
 			Debug.Log ("AdWebViewbana==DispStart");
 			
 			// os is sent as its enum number. device is whatever was stored under "Device".
-			UrlAdWebViewbana +=	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
-			Debug.Log ("UrlAdWebViewbana=="+UrlAdWebViewbana);
+			string url = UrlAdWebViewbana +	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
+			Debug.Log ("UrlAdWebViewbana=="+url);
 			
 			webViewObjectbana = (new GameObject("webViewObjectbana")).AddComponent<WebViewObject>();
 			webViewObjectbana.Init(
@@ -54,7 +54,7 @@ public class ActAdWebViewbana : MonoBehaviour {
 				}
 				);
 			
-			webViewObjectbana.LoadURLWithData(UrlAdWebViewbana
+			webViewObjectbana.LoadURLWithData(url
 			                                  );
 			// Insets from left, top, right and bottom edges. Top and right are taken from screen
 			// size because screen y starts at the bottom.

@@ -34,7 +34,7 @@ public class AdEscapeBaner : MonoBehaviour {
 					});
 					webViewObjectEscapeBaner.LoadURLWithData(UrlEscapeBanner);
 					// The margin order is left, top, right, bottom.
-					webViewObjectEscapeBaner.SetMargins(BannerSize_x, 0, BannerSize_x, BannerSize_Y);
+					webViewObjectEscapeBaner.SetMargins(BannerSize_x, BannerSize_Y, BannerSize_x, 0);
 					webViewObjectEscapeBaner.SetVisibility(true);
 			}
 

@@ -37,6 +37,7 @@ public class AdIcon : MonoBehaviour {
 		if(icontype=="webview"&&this.webviewicon!=null&&this.webviewicon.gameObject.activeSelf){
 			this.webviewicon.Show();
 		}
+		if(icontype=="imobile"&&this.imobile!=null) this.imobile.Show();
 		if(this.nend!=null&&this.nend.gameObject.activeSelf) this.nend.Show();
 	}
 
@@ -45,6 +46,7 @@ public class AdIcon : MonoBehaviour {
 		if(icontype=="webview" && this.webviewicon!=null&& this.webviewicon.gameObject.activeSelf){
 			this.webviewicon.visible = false;
 		}
+		if(icontype=="imobile"&&this.imobile!=null) this.imobile.Hide();
 		if(this.nend!=null&&this.nend.gameObject.activeSelf) this.nend.Hide();
 	}
 
@@ -53,6 +55,7 @@ public class AdIcon : MonoBehaviour {
 		if(icontype=="webview" && this.webviewicon!=null&& this.webviewicon.gameObject.activeSelf){
 			this.webviewicon.visible = false;
 		}
+		if(icontype=="imobile"&&this.imobile!=null) this.imobile.Hide();
 		if(this.nend!=null&&this.nend.gameObject.activeSelf) this.nend.Hide();
 	}
 }

@@ -356,9 +356,8 @@ public class AdManager : MonoBehaviour {
 	// set IconMode setting 
 	// Use banner mode on open method
 	public void IconController (){
-		// A null name skips all icon setup. An empty name from the inspector still passes this
-		// check, and Find then returns null.
-		if (TargetIconBaseName != null) {
+		// A null or empty name skips all icon setup.
+		if (!string.IsNullOrEmpty(TargetIconBaseName)) {
 			TargetIconBase = GameObject.Find (TargetIconBaseName);
 			Debug.Log ("AdManager__" + TargetIconBaseName + " == Find == OK");
 			nendadicon = GameObject.Find ("AdNendIcon").GetComponent<NendAdIcon> ();
@@ -393,18 +392,20 @@ public class AdManager : MonoBehaviour {
 				// use rand banner
 			case "rand":
 				// The integer Range excludes its upper bound, so ri is 0, 1 or 2, each with
-				// one-in-three odds. For "rand", IconadMode stays "rand", so AdShowIcon and
-				// AdHideIcon match no case and do nothing.
+				// one-in-three odds. IconadMode takes the chosen network, so AdShowIcon and
+				// AdHideIcon reach it.
 				int ri = UnityEngine.Random.Range (0, 3);
 				switch (ri) {
 					// use nend icon
 				case 0:
+					IconadMode = "nend";
 					TargetIconBase.tag = "Adicon2";
 					Debug.Log ("AdManager__NendIconOn");
 					break;
 					
 					// use imobile icon
 				case 1:
+					IconadMode = "imobile";
 					TargetIconBase.tag = "imobicon";
 					adimobileicon = GameObject.Find ("AdImobileIcon").GetComponent<AdImobileIcon> ();
 					adimobileicon.ImobileIconOn (TargetIconBaseName);
@@ -413,6 +414,7 @@ public class AdManager : MonoBehaviour {
 					
 					// use webview icon
 				case 2:
+					IconadMode = "webview";
 					TargetIconBase.tag = "webicon";
 					adwebviewicon = GameObject.Find ("AdWebViewIcon").GetComponent<AdWebViewIcon> ();
 					adwebviewicon.WebIconDisp (TargetIconBaseName);

@@ -50,10 +50,11 @@ public class AdWebViewBanner : MonoBehaviour {
 		{
 			Debug.Log("AdWebViewBanner"+TargetBannerBaseName+" == Found");
 			// The base is looked up by name. The size and margin code below reads
-			// AdWebViewBannerBase in both branches.
+			// AdWebViewBannerBase, so without it no banner is made.
 			AdWebViewBannerBase = GameObject.Find(TargetBannerBaseName);
 		}else{
 			Debug.Log("AdWebViewBanner"+TargetBannerBaseName+" == NotFound");
+			return;
 		}
 		
 

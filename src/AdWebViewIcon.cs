@@ -44,8 +44,8 @@ public class AdWebViewIcon : MonoBehaviour {
 			Debug.Log ("AdWebViewIcon==DispStart");
 			
 			// os is sent as its enum number. iconsize is the scaled width from above.
-			UrlAdWebViewIcon +=	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
-			Debug.Log ("UrlAdWebViewIcon=="+UrlAdWebViewIcon);
+			string url = UrlAdWebViewIcon +	"?bkcolor=000000"+"&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
+			Debug.Log ("UrlAdWebViewIcon=="+url);
 			
 			webViewObjectIcon = (new GameObject("webViewObjectIcon")).AddComponent<WebViewObject>();
 			webViewObjectIcon.Init(
@@ -54,7 +54,7 @@ public class AdWebViewIcon : MonoBehaviour {
 				}
 				);
 			
-			webViewObjectIcon.LoadURL(UrlAdWebViewIcon
+			webViewObjectIcon.LoadURL(url
 			                                  );
 			// Insets from each edge. Screen y is bottom-up.
 			webViewObjectIcon.SetMargins((int)Camera.main.WorldToScreenPoint (new Vector3(Adobject.renderer.bounds.min.x,0,0)).x,

@@ -41,11 +41,11 @@ public class DelayAction : SingletonMonoBehaviour<DelayAction>
 		// Recorded before the action runs, so code inside the action already sees its own tag.
 		lastDoesAction = _a.tag;
 
-		// The action runs before removal. If it calls Set or Clear the list has already changed,
-		// and the catch covers a position that no longer exists.
+		// The action runs before removal. If it calls Set the item is looked up again; if it calls
+		// Clear the item is gone, and the catch covers that.
 		_a.action();
 		try {
-			ActionList.RemoveAt (pos);
+			ActionList.RemoveAt (ActionList.IndexOf (_a));
 		} catch (ArgumentOutOfRangeException) {
 			Debug.Log ("DelayAction LateUpdate ArgumentOutOfRangeException");
 		} 

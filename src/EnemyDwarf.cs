@@ -116,6 +116,7 @@ public class EnemyDwarf : BaseCell
                             {
                                 if(dwarfstate.HasFlag(DwarfState.Discovery))
                                 {
+                                    sound = false;
                                     dwarfstate &= ~DwarfState.Discovery;
                                 }
                                 // Assigning clears every other flag, including Move and Fall,
@@ -130,6 +131,7 @@ public class EnemyDwarf : BaseCell
                             {
                                 if (dwarfstate.HasFlag(DwarfState.Discovery))
                                 {
+                                    sound = false;
                                     dwarfstate &= ~DwarfState.Discovery;
                                 }
                                 // While over a hole the walker never turns at walls.
@@ -147,8 +149,8 @@ public class EnemyDwarf : BaseCell
                     {
                         if (sound == false)
                         {
-                            // Plays the angry sound only once per sighting; sound toggles back
-                            // when a pit ends the chase.
+                            // Plays the angry sound only once per sighting; sound is cleared
+                            // when a pit, a wall or a cookie ends the chase.
                             sound = !sound;
                             AudioController.Play("帽子屋怒り");
                         }
@@ -156,6 +158,7 @@ public class EnemyDwarf : BaseCell
                     }
                     else if(trans.gameObject.tag == "SoftFloor" || trans.gameObject.layer == 10 && tagmask.ToString().Contains(trans.gameObject.tag) || trans.gameObject.layer == 12)
                     {
+                        sound = false;
                         dwarfstate &= ~DwarfState.Discovery;
                     }
                 }

@@ -76,7 +76,7 @@ public class EnemySpawn : BaseCell
                 UnityEngine.Object.Destroy(trump_list[i].CacheGameObject);
                 trump_list.Remove(trump_list[i]);
                 size = trump_list.Count;
-                i++;
+                i--;
             }
         }
     }

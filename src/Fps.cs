@@ -105,7 +105,7 @@ public class Fps : MonoBehaviour
 			now_time += Time.deltaTime;
 
 			//Time.timeScaleは3Dモデルの動作や物理演算など、「ゲーム本体」の動作時間をスケーリングする
-			frameRate += Time.timeScale / Time.deltaTime;
+			frameRate += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
 			// Sums the per-frame rate scaled by timeScale, then averages it. Thirty frames of 1/30
 			// s at timeScale 1 sum to 900, and 900/30 = 30. At timeScale 0 it shows 0.
 			frame++;

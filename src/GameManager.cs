@@ -249,8 +249,7 @@ public class GameManager : Singleton<GameManager>
 	/// </summary>
 	public void SetRun(string key, Action action)
 	{
-		// action.Target is null for a static method, so this line throws on one.
-		Debug.Log(action.Target.GetType());
+		Debug.Log(action.Method.DeclaringType);
 		runlist.Add(action);
 	}
 

@@ -128,6 +128,7 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 					left = (int)((Screen.width -  300 * BannerWebDpiRatio) * 0.5f);
 				break;
 			case(int)DisplayPosition.Bottom_Center:
+				top = (int)(Screen.height - 250 * BannerWebDpiRatio);
 				left = (int)((Screen.width -  300 * BannerWebDpiRatio) * 0.5f);
 			break;
 			case(int)DisplayPosition.Custom:

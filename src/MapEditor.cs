@@ -299,7 +299,7 @@ public class MapEditor : MonoBehaviour {
 
 				local.Append(0);
 			}
-			else local.Append(Mathf.Abs(Mathf.Floor(cells[i].CacheTransfrom.localEulerAngles.x))); //ブロック性質指定したらセーブしない
+			else local.Append(Mathf.Abs(Mathf.Round(cells[i].CacheTransfrom.localEulerAngles.x))); //ブロック性質指定したらセーブしない
 			local.Append("-");
 			if(cells[i].BlockID == 0 || 
 			   cells[i].BlockID == 19 || 
@@ -312,7 +312,7 @@ public class MapEditor : MonoBehaviour {
 				local.Append(0);
 			}
 				
-			else local.Append(Mathf.Abs(Mathf.Floor (cells[i].CacheTransfrom.localEulerAngles.y)));
+			else local.Append(Mathf.Abs(Mathf.Round (cells[i].CacheTransfrom.localEulerAngles.y)));
 			local.Append("-");
 			if(cells[i].BlockID == 0 || 
 			   cells[i].BlockID == 19 || 
@@ -325,7 +325,7 @@ public class MapEditor : MonoBehaviour {
 				local.Append(0);
 			}
 			else {
-				float rotez  = Mathf.Floor(cells[i].CacheTransfrom.localEulerAngles.z);
+				float rotez  = Mathf.Round(cells[i].CacheTransfrom.localEulerAngles.z);
 				// Negative z is wrapped into 0 to 360.
 				if(rotez < 0) rotez = 360 + rotez;
 				local.Append(rotez);

@@ -6,12 +6,12 @@ using System;
 // -------------------------------------------------------
 public static class MyException
 {
-	public static void SetX(this Vector3 _this, float x)
+	public static void SetX(this ref Vector3 _this, float x)
 	{
 		_this = new Vector3(x, _this.y, _this.z);
 	}
 	
-	public static void SetY(this Vector3 _this, float y)
+	public static void SetY(this ref Vector3 _this, float y)
 	{
 		_this = new Vector3(_this.x, y, _this.z);
 	}
@@ -80,9 +80,9 @@ public static class MyException
 	public static void SetColor (this Material _this, float arg_alpha) { _this.color = new Color(_this.color.r, _this.color.g, _this.color.b, arg_alpha); }
 
 	// Color X
-	public static void SetColor (this Color _this, Color arg_color) { _this = arg_color; }
+	public static void SetColor (this ref Color _this, Color arg_color) { _this = arg_color; }
 	// colorのa値だけを0〜1で変更する
-	public static void SetColor (this Color _this, float arg_alpha) { _this = new Color(_this.r, _this.g, _this.b, arg_alpha); }
+	public static void SetColor (this ref Color _this, float arg_alpha) { _this = new Color(_this.r, _this.g, _this.b, arg_alpha); }
 	
 	// tk2dColor
 	public static void SetColor (this tk2dSprite _this, Color arg_color) { _this.color = arg_color; }

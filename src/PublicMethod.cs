@@ -285,7 +285,7 @@ public class PublicMethod {
                 arg_fadeout_action();
                 yield return null;
             }
-            while (arg_sprite.scale.x <= 1f)
+            while (arg_sprite.scale.x < 1f)
             {
                 aTime = Time.deltaTime / (arg_view_time * 0.5f);
                 arg_sprite.scale = new Vector3(arg_sprite.scale.x + aTime, arg_sprite.scale.y + aTime, temp_scale.z);

@@ -247,7 +247,7 @@ public class SoundManager : Singleton<SoundManager> {
 			if(source.isPlaying == false)
 			{
 				foreach (SimultaneousSE sse in sse_list) {
-					if (sse.Clip.name == arg_name) {
+					if (sse.Clip != null && sse.Clip.name == arg_name) {
 						source.clip = sse.Clip;
 						source.Play();
 						return;

@@ -243,6 +243,7 @@ public class AdsAndHelpersTests : GameTest
 		Assert.Contains("GET /ap_bana/escape_bana_a.php?aid=YOUR_APP_ID&bkcolor=000000", GameServer.Requests);
 		int[] margins = Margins(escape);
 		Assert.Equal(100, Engine.ScreenHeight - margins[1] - margins[3]);
+		Assert.Equal(0, margins[3]);
 		Assert.Equal(new[] { 0, 0 }, new[] { margins[0], margins[2] });
 		Assert.True(Visible(escape));
 		Frames(2);
@@ -291,6 +292,46 @@ public class AdsAndHelpersTests : GameTest
 		Frames(1);
 		Assert.False(Visible(web));
 		Assert.False(Shown(icon.nend));
+
+		PlayerPrefs.SetString("icontype", "imobile");
+		Scene(() =>
+		{
+			icon = Build.Make("AdIcon").AddComponent<AdIcon>();
+			icon.iconobj = icon.gameObject;
+			Build.Make("ImobileIcon").AddComponent<AdImobileIcon>().adViewAndroidId = 7;
+		});
+		icon.Show();
+		Assert.Contains("iMobile.showIMobileAdView(7)", Log);
+		icon.Hide();
+		Assert.Equal(1, Count("iMobile.hideIMobileAdView(7)"));
+		UnityEngine.Object.Destroy(icon);
+		Frames(1);
+		Assert.Equal(2, Count("iMobile.hideIMobileAdView(7)"));
+	}
+
+	[Fact]
+	public void RandomIconModeShowsTheNetworkItPickedAndABlankPositionSkipsTheIcons()
+	{
+		SeenBefore(true);
+		PlayerPrefs.SetString("IconadMode", "rand");
+		Stage("Map1-1");
+		Frames(30);
+		NendAdIcon icons = GameObject.Find("AdNendIcon").GetComponent<NendAdIcon>();
+		Tap("Pause");
+		Assert.True(Shown(icons));
+		Tap("Resume");
+		Assert.False(Shown(icons));
+
+		PlayerPrefs.SetString("IconadMode", "imobile");
+		Scene(() =>
+		{
+			Build.Make("AdNendIcon").AddComponent<NendAdIcon>();
+			AdManager manager = Build.Make("Ad").AddComponent<AdManager>();
+			manager.IconControll = true;
+			manager.TargetIconBaseName = "";
+		});
+		Assert.Contains("TargetIconBaseName==Null!!", Log);
+		Assert.DoesNotContain("Exception", Log);
 	}
 
 	[Fact]
@@ -622,7 +663,13 @@ public class AdsAndHelpersTests : GameTest
 		Assert.Equal("SetMargins(320, 0, 0, 0)", NativeBanner("imobileAdBanner", 1));
 		Assert.Equal("SetMargins(0, 910, 0, 0)", NativeBanner("imobileAdBanner", 5));
 		Assert.Equal("SetMargins(170, 0, 0, 0)", NativeBanner("imobileAdBigBanner", 0));
+		Assert.Equal("SetMargins(170, 710, 0, 0)", NativeBanner("imobileAdBigBanner", 3));
 		Assert.Equal("SetMargins(0, 0, 0, 0)", NativeBanner("OtherBanner", 3));
+		// Without its base sprite a web banner is not made.
+		AdWebViewBanner lost = Build.Make("Lost").AddComponent<AdWebViewBanner>();
+		lost.UrlAdWebViewBanner = Common.ServerUrl + "adview.php";
+		lost.WebViewBannerDisp("Missing");
+		Assert.Null(Build.Get(lost, "webViewObjectBanner"));
 	}
 
 	int[] WebBanner(int position)

@@ -33,6 +33,14 @@ public class GameTests : GameTest
 		Frames(200);
 	}
 
+	static int runs;
+
+	// A static action for the run list.
+	static void Run()
+	{
+		runs++;
+	}
+
 	static GameManager Manager()
 	{
 		return GameObject.Find("GameManager").GetComponent<GameManager>();
@@ -339,6 +347,10 @@ public class GameTests : GameTest
 	{
 		Stage("Map1-1");
 		Play();
+		runs = 0;
+		Manager().SetRun("Static", Run);
+		Frames(2);
+		Assert.Equal(2, runs);
 		Tap("Pause");
 		Assert.True(GameObject.Find("PauseMenu").activeSelf);
 		Assert.False(Enabled("Pause"));
@@ -347,6 +359,7 @@ public class GameTests : GameTest
 		string time = Text("LimitTime");
 		Frames(120);
 		Assert.Equal(time, Text("LimitTime"));
+		Assert.Equal(2, runs);
 		Tap("Resume");
 		Assert.False(Engine.FindAny("PauseMenu").activeSelf);
 		Assert.True(Enabled("Pause"));

@@ -212,6 +212,31 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
+	public void PublicMethodScaleBtnSmallShrinksGrowsBackAndRunsBothActions()
+	{
+		tk2dSprite button = Build.Sprite("Button");
+		List<string> done = new List<string>();
+		button.StartCoroutine(PublicMethod.ScaleBtnSmall(button, 0.4f, () => done.Add("out"), () => done.Add("in")));
+		Frames(30);
+		Assert.Equal(new[] { "out", "in" }, done);
+		Assert.Equal(1f, button.scale.x);
+	}
+
+	[Fact]
+	public void MyExceptionSettersChangeTheCallersValues()
+	{
+		Vector3 position = new Vector3(1, 2, 3);
+		position.SetX(5);
+		position.SetY(6);
+		Assert.Equal(new Vector3(5, 6, 3), position);
+		Color color = new Color(1, 0.5f, 0, 1);
+		color.SetColor(0.25f);
+		Assert.Equal(new Color(1, 0.5f, 0, 0.25f), color);
+		color.SetColor(Color.white);
+		Assert.Equal(Color.white, color);
+	}
+
+	[Fact]
 	public void PublicMethodGetCodeTellsTheEncoding()
 	{
 		Assert.Equal(Encoding.ASCII, PublicMethod.GetCode(Encoding.ASCII.GetBytes("stage")));
