@@ -33,7 +33,7 @@ public class ActWebView : MonoBehaviour {
 	
 	void Awake () {
 		// Swaps the "bundle" path segment before the first load.
-		url = url.Replace("bundle","newalicecookie");
+		url = url.Replace("bundle",Constans.Bundle);
 		
 		w = gameObject.AddComponent<WebViewObject> ();
 		w.Init (

@@ -67,9 +67,9 @@ public class AdWebViewBanner : MonoBehaviour {
 
 
 
-		UrlAdWebViewBanner = 	UrlAdWebViewBanner.Replace("bundle","newalicecookie");
+		UrlAdWebViewBanner = 	UrlAdWebViewBanner.Replace("bundle",Constans.Bundle);
 		// aid and os are fixed here, and the current scene name is sent as sean.
-		UrlAdWebViewBanner = 	UrlAdWebViewBanner+"?aid=10109"+"&device="+BannerDevice+"&os="+"android"+"&sean="+Application.loadedLevelName;
+		UrlAdWebViewBanner = 	UrlAdWebViewBanner+"?aid=10109"+"&device="+BannerDevice+"&os="+Constans.OS+"&sean="+Application.loadedLevelName;
 		Debug.Log ("UrlAdWebViewBanner == "+UrlAdWebViewBanner);
 		
 		// No name check here, so each call makes a new view object.

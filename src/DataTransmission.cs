@@ -16,7 +16,7 @@ public class DataTransmission : MonoBehaviour
 	private void Awake()
 	{
 		// Runs in Awake, before Start can send, so every post goes to the rewritten URL.
-		member_check_url = member_check_url.Replace( "bundle", "newalicecookie" );
+		member_check_url = member_check_url.Replace( "bundle", Constans.Bundle );
 	}
 	
 	private IEnumerator Start()
@@ -38,9 +38,9 @@ public class DataTransmission : MonoBehaviour
 		// "hash=000000000000&os=android&version=101&RetryCnt=0".
 		data.Append( PlayerPrefs.GetString( "hash", "000000000000" ) );
 		data.Append( "&os=" );
-		data.Append( "android" );
+		data.Append( Constans.OS );
 		data.Append( "&version=" );
-		data.Append( "101" );
+		data.Append( Constans.バージョン );
 		data.Append( "&RetryCnt=" );
 		data.Append( PlayerPrefs.GetInt( "RetryCnt", 0 ).ToString() );
 

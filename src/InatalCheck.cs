@@ -27,7 +27,7 @@ public class InatalCheck : MonoBehaviour
 	{
 		StringBuilder url = new StringBuilder();
 		//チェック先のほげ
-		url.Append( "http://game-portal.example/bundle/access_a.php".Replace ( "bundle", "newalicecookie" ) );
+		url.Append( "http://game-portal.example/bundle/access_a.php".Replace ( "bundle", Constans.Bundle ) );
 		//aidをもたせる
 		url.Append( "?aid=" );
 		//ストアのAID

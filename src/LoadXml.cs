@@ -40,10 +40,10 @@ public class LoadXml : MonoBehaviour
 		// XMLFilePath is changed in place, so these checks stop the query from growing on every
 		// pause.
 		if (!XMLFilePath.Contains("?os=")) {
-			XMLFilePath+="?os=android";
+			XMLFilePath+="?os="+Constans.OS;
 		}
 		if (!XMLFilePath.Contains("&version=")) {
-			XMLFilePath+="&version=101";
+			XMLFilePath+="&version="+Constans.バージョン;
 		}
 
         Debug.Log("LoadXml:"+XMLFilePath);

@@ -320,7 +320,7 @@ public class StageSelect : MonoBehaviour
 		sb.Append(PlayerPrefs.GetString("hash"));
 		sb.Append("&");
 		sb.Append("os=");
-		sb.Append("android");
+		sb.Append(Constans.OS);
 		sb.Append("&");
 		sb.Append("packageid=");
 		sb.Append(PlayerPrefs.GetString("PackageID", string.Empty));

@@ -79,10 +79,10 @@ public class Title : MonoBehaviour
 			sb.Append(PlayerPrefs.GetString("hash", "000000000000"));
 			sb.Append("&");
 			sb.Append("os=");
-			sb.Append("android");
+			sb.Append(Constans.OS);
 			sb.Append("&");
 			sb.Append("version=");
-			sb.Append("101");
+			sb.Append(Constans.バージョン);
 			string data = sb.ToString();
 
 			//暗号化

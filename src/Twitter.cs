@@ -28,7 +28,7 @@ public class Twitter : MonoBehaviour
 		
 		// The path segment is rewritten before use, so the posted URL differs from the field
 		// value.
-		get_message_url = get_message_url.Replace ("bundle", "newalicecookie");
+		get_message_url = get_message_url.Replace ("bundle", Constans.Bundle);
 		//sessionで持ってきてあるので変更する
 		mapname = Session.GetString("MapName","NoData");
 		//プレイしているステージの名前が一致すれば
