@@ -6,21 +6,6 @@ using System.Reflection;
 using System.Text;
 using System.Security.Cryptography;
 
-using boytyp = System.Boolean;
-using chatyp = System.Char;
-using delagat = System.Delegate;
-using doutyp = System.Double;
-using enutyp = System.Enum;
-using flotyp = System.Single;
-using inttyp = System.UInt32;
-using lonutyp = System.UInt64;
-using obtyp = System.Object;
-using sbytyp = System.SByte;
-using shotyp = System.Int16;
-using stetyp = System.String;
-using typtyp = System.Type;
-using uinttyp = System.UInt32;
-
 public class PublicMethod {
     public PublicMethod() {  }
 
@@ -346,25 +331,25 @@ public class PublicMethod {
     /// </summary>
     public static GameObject PrefabMake(GameObject arg_prefab)
     {
-        GameObject guntile = (GameObject)MonoBehaviour.Instantiate(arg_prefab);
+        GameObject clone = (GameObject)MonoBehaviour.Instantiate(arg_prefab);
 
-        string namInsGam = "(Clone)";//name of instantiated Game object
-        int index = guntile.name.IndexOf(namInsGam);
+        string cloneSuffix = "(Clone)";//added to the name by Instantiate
+        int index = clone.name.IndexOf(cloneSuffix);
         if (index >= 0)
-            guntile.name = guntile.name.Remove(index, namInsGam.Length);
+            clone.name = clone.name.Remove(index, cloneSuffix.Length);
 
-        return guntile;
+        return clone;
     }
     public static GameObject PrefabMake(GameObject arg_prefab, Vector3 arg_position)
     {
-        GameObject guntile = (GameObject)MonoBehaviour.Instantiate(arg_prefab, arg_position, Quaternion.identity);
+        GameObject clone = (GameObject)MonoBehaviour.Instantiate(arg_prefab, arg_position, Quaternion.identity);
 
-        string namInsGam = "(Clone)";//name of instantiated Game object
-        int index = guntile.name.IndexOf(namInsGam);
+        string cloneSuffix = "(Clone)";//added to the name by Instantiate
+        int index = clone.name.IndexOf(cloneSuffix);
         if (index >= 0)
-            guntile.name = guntile.name.Remove(index, namInsGam.Length);
+            clone.name = clone.name.Remove(index, cloneSuffix.Length);
 
-        return guntile;
+        return clone;
     }
 
     /// <summary>
