@@ -808,8 +808,8 @@ public class AdManager : MonoBehaviour {
 			// Physical size is found from the pixel counts and the real dots per inch. For
 			// example, 1080×1920 px at 440 dpi gives 2.45 in × 4.36 in, a diagonal of about 5.0
 			// in, which counts as Mobile.
-			float	wi = (float)width/(float)xdpi;
-			float	hi = (float)height/(float)ydpi;
+			float	wi = width/xdpi;
+			float	hi = height/ydpi;
 			double	di = Mathf.Sqrt(wi*wi+hi*hi);
 
 			// Screens with a diagonal above 6.5 inches count as tablets.

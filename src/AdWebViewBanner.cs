@@ -85,12 +85,12 @@ public class AdWebViewBanner : MonoBehaviour {
 		webViewObjectBanner.LoadURLWithData(UrlAdWebViewBanner
 		                              );
 		
-switch((int)bannersize)
+switch(bannersize)
 		{
-		case(int)BannerSize.SIZE_320x50:
-switch((int)displayposition)
+		case BannerSize.SIZE_320x50:
+switch(displayposition)
 			{
-			case(int)DisplayPosition.Top_Center:
+			case DisplayPosition.Top_Center:
 				// Turns the bottom strip into a top strip. The old top inset becomes the bottom
 				// inset.
 				bottom = top;
@@ -99,12 +99,12 @@ switch((int)displayposition)
 				right = left;
 				webViewObjectBanner.SetMargins (left, top, right, bottom);
 				break;
-			case(int)DisplayPosition.Bottom_Center:
+			case DisplayPosition.Bottom_Center:
 				// top and bottom come from the defaults, and bottom is still 0.
 				right = left;
 				webViewObjectBanner.SetMargins (left, top, right, bottom);
 				break;
-			case(int)DisplayPosition.Custom:
+			case DisplayPosition.Custom:
 
 				// Left and top follow the sprite's own screen edges. Width and height are half its
 				// untrimmed size times WebDpiRatio.
@@ -116,20 +116,20 @@ switch((int)displayposition)
 				break;
 			}
 			break;
-		case(int)BannerSize.SIZE_300x250:
-			switch((int)displayposition)
+		case BannerSize.SIZE_300x250:
+			switch(displayposition)
 			{
-			case(int)DisplayPosition.Top_Center:
+			case DisplayPosition.Top_Center:
 				bottom = top;
 				top = 0;
 				right = left;
 				webViewObjectBanner.SetMargins (left, top, right, bottom);
 				break;
-			case(int)DisplayPosition.Bottom_Center:
+			case DisplayPosition.Bottom_Center:
 				right = left;
 				webViewObjectBanner.SetMargins (left, top, right, bottom);
 				break;
-			case(int)DisplayPosition.Custom:
+			case DisplayPosition.Custom:
 				// For the 300x250 size, Custom still centres horizontally and takes only top from
 				// the sprite.
 				left = (int)((Screen.width - AdWebViewBannerBase.GetComponent<tk2dSprite>().GetUntrimmedBounds().size.x * 0.5 * BannerWebDpiRatio) * 0.5);

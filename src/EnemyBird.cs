@@ -159,7 +159,7 @@ public class EnemyBird : BaseCell
     private void SetBlock(BlockType blocktype)
     {
         // Only a biscuit is solid; an empty cell is a trigger so things pass through it.
-        collider.isTrigger = blocktype == BlockType.Soft ? false : true;
+        collider.isTrigger = blocktype != BlockType.Soft;
         // block is indexed by BlockType, so it needs at least two entries, Empty at 0 and Soft at
         // 1.
         gameObject.layer = block[(int)blocktype].layer;

@@ -166,7 +166,7 @@ public class EnemyCat : BaseCell
 
     private void SetBlock(BlockType blocktype)
     {
-        collider.isTrigger = blocktype == BlockType.Soft ? false : true;
+        collider.isTrigger = blocktype != BlockType.Soft;
         gameObject.layer = block[(int)blocktype].layer;
         gameObject.tag = block[(int)blocktype].tag;
     }

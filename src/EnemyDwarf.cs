@@ -251,7 +251,7 @@ public class EnemyDwarf : BaseCell
 
     private void SetBlock(BlockType blocktype)
     {
-        collider.isTrigger = blocktype == BlockType.Soft ? false : true;
+        collider.isTrigger = blocktype != BlockType.Soft;
         gameObject.layer = block[(int)blocktype].layer;
         gameObject.tag = block[(int)blocktype].tag;
     }

@@ -73,35 +73,35 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 		
 		// The object name decides the size. Any other name skips placement, and the insets keep
 		// their previous values (0 at first).
-		if(((transform)).name == "imobileAdBanner")
+		if(transform.name == "imobileAdBanner")
 		{
-		switch((int)displayposition)
+		switch(displayposition)
 			{
-				case(int)DisplayPosition.Top_Center:
+				case DisplayPosition.Top_Center:
 					// Centre a 320-wide banner. For example, width 1080 and ratio 3 give
 					// (1080-960)*0.5 = 60.
 					left = (int)((Screen.width - 320 * BannerWebDpiRatio) * 0.5f);
 					break;
-				case(int)DisplayPosition.Top_Right:
+				case DisplayPosition.Top_Right:
 					left = (int)(Screen.width - 320 * BannerWebDpiRatio );
 					break;
 				// Top_Left leaves left and top as they were.
-				case(int)DisplayPosition.Top_Left:
+				case DisplayPosition.Top_Left:
 					break;
-				case(int)DisplayPosition.Bottom_Center:
+				case DisplayPosition.Bottom_Center:
 					// 50-high banner along the bottom. For example, height 1920 and ratio 3 give
 					// 1770.
 					top = (int)(Screen.height - 50 * BannerWebDpiRatio);
 					left = (int)((Screen.width - 320 * BannerWebDpiRatio) * 0.5f);
 					break;
-				case(int)DisplayPosition.Bottom_Right:
+				case DisplayPosition.Bottom_Right:
 					top = (int)(Screen.height - 50 * BannerWebDpiRatio);
 					left = (int)(Screen.width - 320 * BannerWebDpiRatio );
 					break;
-				case(int)DisplayPosition.Bottom_Left:
+				case DisplayPosition.Bottom_Left:
 					top = (int)(Screen.height - 50 * BannerWebDpiRatio);
 					break;
-				case(int)DisplayPosition.Custom:
+				case DisplayPosition.Custom:
 					
 					if(GameObject.Find(TargetBannerBaseName) != null)
 					{
@@ -121,17 +121,17 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 					}
 					break;
 			}
-		}else if(((transform)).name == "imobileAdBigBanner"){
-			switch((int)displayposition)
+		}else if(transform.name == "imobileAdBigBanner"){
+			switch(displayposition)
 			{
-				case(int)DisplayPosition.Top_Center:
+				case DisplayPosition.Top_Center:
 					left = (int)((Screen.width -  300 * BannerWebDpiRatio) * 0.5f);
 				break;
-			case(int)DisplayPosition.Bottom_Center:
+			case DisplayPosition.Bottom_Center:
 				top = (int)(Screen.height - 250 * BannerWebDpiRatio);
 				left = (int)((Screen.width -  300 * BannerWebDpiRatio) * 0.5f);
 			break;
-			case(int)DisplayPosition.Custom:
+			case DisplayPosition.Custom:
 					if(GameObject.Find(TargetBannerBaseName) != null)
 					{
 						Debug.Log(TargetBannerBaseName+"== Found");

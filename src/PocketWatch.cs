@@ -123,7 +123,7 @@ public class PocketWatch : BaseCell {
 
 	void SetBlock(BlockType blocktype){
 		// Only a soft block is solid; the empty form becomes a trigger that lets things through.
-		collider.isTrigger = blocktype == BlockType.Soft ? false : true;
+		collider.isTrigger = blocktype != BlockType.Soft;
 		// Layer and tag are copied from the matching block object, so block must hold Empty at 0
 		// and Soft at 1.
 		gameObject.layer = block[(int)blocktype].layer;

@@ -16,8 +16,7 @@ public class SE
 		get
 		{
 			// Returns the assigned clip, or null when none is assigned.
-			return ( this.clip != null ) 
-				? this.clip : null;
+			return this.clip;
 		}
 	}
 	

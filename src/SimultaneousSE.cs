@@ -16,8 +16,7 @@ public class SimultaneousSE
 		get
 		{
 			// Returns the assigned clip, or null when none is assigned.
-			return ( this.clip != null ) 
-				? this.clip : null;
+			return this.clip;
 		}
 	}
 	

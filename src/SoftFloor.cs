@@ -106,7 +106,7 @@ public class SoftFloor : BaseCell {
 	void SetBlock(Type blocktype){
 		// Soft is solid; Empty is a trigger. Indexes block by enum value, so block needs two
 		// entries.
-		collider.isTrigger = blocktype == Type.Soft ? false : true;
+		collider.isTrigger = blocktype != Type.Soft;
 		gameObject.layer = block[(int)blocktype].layer;
 		gameObject.tag = block[(int)blocktype].tag;
 	}

@@ -377,7 +377,7 @@ public class StageSelect : MonoBehaviour
 
 		private void Init(GameObject obj, int id, string name)
 		{
-			this.CacheGameObject = obj; ;
+			this.CacheGameObject = obj;
 			this.CacheTransform = CacheGameObject.transform;
 			this.button = CacheTransform.GetComponentsInChildren<UIButton>();
 			this.screen = CacheTransform.GetComponentInChildren<tk2dSprite>();
