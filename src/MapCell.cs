@@ -15,12 +15,12 @@ public class MapCell : MonoBehaviour {
 	GameObject _gameobject;
 	Transform _transform;
 
-	public void Cash(){
+	public void Cache(){
 
 		_gameobject = gameObject;
 		_transform = transform;
 
-	}//CashParts
+	}//Cache
 
 	public void Init(){
 
@@ -57,8 +57,8 @@ public class MapCell : MonoBehaviour {
 		}//get
 		set{
 			cellid = value;
-			// Appends to the name, so setting it twice adds two suffixes; Cash must run first.
-			CashGameObj.name += "_"+cellid;
+			// Appends to the name, so setting it twice adds two suffixes; Cache must run first.
+			CacheGameObject.name += "_"+cellid;
 		}//set
 	}//CellID
 	
@@ -93,8 +93,8 @@ public class MapCell : MonoBehaviour {
 	/// <summary>
 	/// オブジェクトのキャッシュ
 	/// </summary>
-	/// <value>The cash object.</value>
-	public GameObject CashGameObj{
+	/// <value>The cache object.</value>
+	public GameObject CacheGameObject{
 		get{
 			return _gameobject;
 		}
@@ -103,13 +103,13 @@ public class MapCell : MonoBehaviour {
 	/// <summary>
 	/// トランスフォームのキャッシュ
 	/// </summary>
-	/// <value>The cash transfrom.</value>
-	public Transform CacheTransfrom{
+	/// <value>The cache transform.</value>
+	public Transform CacheTransform{
 		get{
 			return _transform;
 		}//turn
 
-	}//CashTransfrom
+	}//CacheTransform
 
 	/// <summary>
 	/// 親オブジェクト
@@ -117,10 +117,10 @@ public class MapCell : MonoBehaviour {
 	public Transform Parent{
 
 		get{
-			return CacheTransfrom.parent;
+			return CacheTransform.parent;
 		}//get
 		set{
-			CacheTransfrom.parent = value;
+			CacheTransform.parent = value;
 		}//set
 
 	}//Parent
@@ -131,10 +131,10 @@ public class MapCell : MonoBehaviour {
 	public Vector3 Position{
 
 		get{
-			return CacheTransfrom.position;
+			return CacheTransform.position;
 		}//get
 		set{
-			CacheTransfrom.position = value;
+			CacheTransform.position = value;
 		}//set
 
 	}//Position 
@@ -145,10 +145,10 @@ public class MapCell : MonoBehaviour {
 	public Vector3 LocalPosition{
 
 		get{
-			return CacheTransfrom.localPosition;
+			return CacheTransform.localPosition;
 		}//get
 		set{
-			CacheTransfrom.localPosition = value;
+			CacheTransform.localPosition = value;
 		}//set
 
 	}//LocalPosition
@@ -159,10 +159,10 @@ public class MapCell : MonoBehaviour {
 	public Vector3 LocalScale{
 
 		get{
-			return CacheTransfrom.localScale;
+			return CacheTransform.localScale;
 		}//get
 		set{
-			CacheTransfrom.localScale = value;
+			CacheTransform.localScale = value;
 		}//set
 
 	}//LocalScale

@@ -59,7 +59,7 @@ public class MapEditor : MonoBehaviour {
 		for(int row = 0;row < 13;row++){
 			for(int column = 0;column < 17;column++){
 				MapCell mapcell = PublicMethod.PrefabMake(cell).GetComponent<MapCell>();
-				mapcell.Cash();
+				mapcell.Cache();
 				mapcell.CellID = cellid++;
 				mapcell.Parent = sheet_parent;
 				// 32-unit cells placed by their centres, so the first sits at (16,16).
@@ -193,9 +193,9 @@ public class MapEditor : MonoBehaviour {
 			int blockid = System.Convert.ToInt32(dataparts[1]);
 			Vector3 datarote = new Vector3(System.Convert.ToSingle(dataparts[2]),System.Convert.ToSingle(dataparts[3]),System.Convert.ToSingle(dataparts[4]));
 			
-			cells[i].CacheTransfrom.localRotation = Quaternion.identity;
+			cells[i].CacheTransform.localRotation = Quaternion.identity;
 			// Rotation is reset before applying saved angles so they do not add up.
-			cells[i].CacheTransfrom.Rotate(datarote);
+			cells[i].CacheTransform.Rotate(datarote);
 			cells[i].SetBlock(typeid,blockid);
 			
 		}//i
@@ -299,7 +299,7 @@ public class MapEditor : MonoBehaviour {
 
 				local.Append(0);
 			}
-			else local.Append(Mathf.Abs(Mathf.Round(cells[i].CacheTransfrom.localEulerAngles.x))); //ブロック性質指定したらセーブしない
+			else local.Append(Mathf.Abs(Mathf.Round(cells[i].CacheTransform.localEulerAngles.x))); //ブロック性質指定したらセーブしない
 			local.Append("-");
 			if(cells[i].BlockID == 0 || 
 			   cells[i].BlockID == 19 || 
@@ -312,7 +312,7 @@ public class MapEditor : MonoBehaviour {
 				local.Append(0);
 			}
 				
-			else local.Append(Mathf.Abs(Mathf.Round (cells[i].CacheTransfrom.localEulerAngles.y)));
+			else local.Append(Mathf.Abs(Mathf.Round (cells[i].CacheTransform.localEulerAngles.y)));
 			local.Append("-");
 			if(cells[i].BlockID == 0 || 
 			   cells[i].BlockID == 19 || 
@@ -325,7 +325,7 @@ public class MapEditor : MonoBehaviour {
 				local.Append(0);
 			}
 			else {
-				float rotez  = Mathf.Round(cells[i].CacheTransfrom.localEulerAngles.z);
+				float rotez  = Mathf.Round(cells[i].CacheTransform.localEulerAngles.z);
 				// Negative z is wrapped into 0 to 360.
 				if(rotez < 0) rotez = 360 + rotez;
 				local.Append(rotez);
@@ -351,7 +351,7 @@ public class MapEditor : MonoBehaviour {
 	public void MapDataDelete(){
 		for(int i = 0;i < cells.Count;i++){
 			cells[i].SetBlock(0,0);
-			cells[i].CacheTransfrom.localRotation = Quaternion.identity;
+			cells[i].CacheTransform.localRotation = Quaternion.identity;
 		}//i
 	}//Delete
 	

@@ -24,7 +24,7 @@ public class MapGenerator : MonoBehaviour
 
     public string mapname { get; private set; }
 
-    public GameObject GoalNumber { get; private set; }
+    public GameObject Goal { get; private set; }
 
     private List<BaseCell> cells = new List<BaseCell>();
 
@@ -38,16 +38,16 @@ public class MapGenerator : MonoBehaviour
     {
         mapname = Session.GetString("MapName", "Map1-1");
         Debug.Log(mapname);
-        string[] firstcheck = DataFile.GetData(mapname).Split(',');
+        string[] data = DataFile.GetData(mapname).Split(',');
         // Unknown map data falls back to reloading files, then to Map1-1 for cells and time.
-        if (string.IsNullOrEmpty(firstcheck[0]))
+        if (string.IsNullOrEmpty(data[0]))
         {
             DataFile.Load(Application.persistentDataPath);
             if (string.IsNullOrEmpty(DataFile.GetData(mapname)))
             {
                 mapname = "Map1-1";
             }
-            firstcheck = DataFile.GetData(mapname).Split(',');
+            data = DataFile.GetData(mapname).Split(',');
         }
         int index = 0;
         for (int x = 0; x < 13; x++)
@@ -56,33 +56,33 @@ public class MapGenerator : MonoBehaviour
             {
                 // Each entry is "block-id-rotx-roty-rotz"; 13·17 = 221 entries are read row by
                 // row.
-                string[] datachange = firstcheck[index].Split('-');
-                int number = Convert.ToInt32(datachange[0]);
-                int seveid = Convert.ToInt32(datachange[1]);
-                 Vector3 rote = new Vector3(Convert.ToSingle(datachange[2]), Convert.ToSingle(datachange[3]), Convert.ToSingle(datachange[4]));
+                string[] dataparts = data[index].Split('-');
+                int typeid = Convert.ToInt32(dataparts[0]);
+                int blockid = Convert.ToInt32(dataparts[1]);
+                 Vector3 rote = new Vector3(Convert.ToSingle(dataparts[2]), Convert.ToSingle(dataparts[3]), Convert.ToSingle(dataparts[4]));
                 index++;
                 // Id 19 is the player start; it builds the first block of its kind in its place.
-                BaseCell clone = blockstorage.ブロックの種類[number].Block[seveid == 19 ? 0 : seveid].PrefabMake().GetComponent<BaseCell>();
-                clone.blockid = seveid;
+                BaseCell clone = blockstorage.ブロックの種類[typeid].Block[blockid == 19 ? 0 : blockid].PrefabMake().GetComponent<BaseCell>();
+                clone.blockid = blockid;
                 // Incremented first, so cell ids run from 1 to 221.
                 clone.cellid = index;
                 clone.CacheTransform.parent = frame;
                 // Cells are 32 units apart and centred, so column 0 sits at x 16.
                 clone.LocalPosition = new Vector3(y * 32 + 16, x * 32 + 16, -1);
                 clone.LocalScale = Vector3.one;
-                if (seveid == 19)
+                if (blockid == 19)
                 {
                     player_initpos.position = clone.Position;
                 }
-                else if(seveid == 4 || seveid == 21)
+                else if(blockid == 4 || blockid == 21)
                 {
-                    GoalNumber = clone.CacheGameObject;
+                    Goal = clone.CacheGameObject;
                 }
                 // Init runs before Rote, so cells read their starting rotation before it is
                 // turned.
                 clone.Init();
                 clone.Rote(rote);
-                if (number == 0 && seveid == 0 && clone.collider != null && clone.CacheGameObject.tag == "Empty")
+                if (typeid == 0 && blockid == 0 && clone.collider != null && clone.CacheGameObject.tag == "Empty")
                 {
                     clone.collider.isTrigger = true;
                 }

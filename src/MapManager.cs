@@ -46,7 +46,7 @@ public class MapManager : Singleton<MapManager>
         maptime = generator.limittime;
     }
 
-    public GameObject Goal { get { return generator.GoalNumber; } }
+    public GameObject Goal { get { return generator.Goal; } }
 
     /// <summary>
     /// マップの壁情報

@@ -31,7 +31,7 @@ public class StageSelect : MonoBehaviour
 	private int stagecount = 3;
 	private string stage_name;
 	private string prevstage_name;
-	private bool t;
+	private bool started;
 	private bool tap;
 
 	private void Awake()
@@ -94,9 +94,9 @@ public class StageSelect : MonoBehaviour
 	private void Update()
 	{
 		// Repeats SetPage on the first frame, after the grid and centring have set up.
-		if (!t)
+		if (!started)
 		{
-			t = true;
+			started = true;
 			SetPage(nowstage);
 		}
 	}
@@ -142,22 +142,22 @@ public class StageSelect : MonoBehaviour
 				Debug.Log("StageSelect----->Package = " + package + " : PackageName = " + border_package_name);
 
 				int grp_cnt = stagelist.Count;
-				bool t = true;
+				bool newpackage = true;
 				// A pack whose name already matches a page is not added twice.
 				for (int k = 0; k < grp_cnt; k++)
 				{
 					if (stagelist[k].CacheGameObject.name != border_package_name)
 					{
-						t = true;
+						newpackage = true;
 					}
 					else
 					{
-						t = false;
+						newpackage = false;
 						break;
 					}
 				}
 
-				if (!string.IsNullOrEmpty(package) && !string.IsNullOrEmpty(border_package_name) && t)
+				if (!string.IsNullOrEmpty(package) && !string.IsNullOrEmpty(border_package_name) && newpackage)
 				{
 					Transform prefab_trans = PublicMethod.PrefabMake(scrollobj).transform;
 					prefab_trans.parent = grid.transform;

@@ -144,7 +144,7 @@ public class UIManager : Singleton<UIManager> {
 				{
 					if(cells[i].CellID != tapselect[j].selectid)
 						continue;
-					cells[i].CacheTransfrom.localRotation = Quaternion.AngleAxis(Mathf.Floor(rote_z), Vector3.forward);	//右回転
+					cells[i].CacheTransform.localRotation = Quaternion.AngleAxis(Mathf.Floor(rote_z), Vector3.forward);	//右回転
 					
 				}
 			}
@@ -173,8 +173,8 @@ public class UIManager : Singleton<UIManager> {
 			{
 				if(cells[i].CellID != tapselect[j].selectid)
 					continue;
-				cells[i].CacheTransfrom.localRotation = Quaternion.identity;
-				cells[i].CacheTransfrom.localRotation = Quaternion.Euler(0, angle, angle);
+				cells[i].CacheTransform.localRotation = Quaternion.identity;
+				cells[i].CacheTransform.localRotation = Quaternion.Euler(0, angle, angle);
 				break;
 			}
 		}
@@ -191,9 +191,9 @@ public class UIManager : Singleton<UIManager> {
 			{
 				if(cells[i].CellID != tapselect[j].selectid)
 					continue;
-				cells[i].CacheTransfrom.localRotation = Quaternion.identity;
+				cells[i].CacheTransform.localRotation = Quaternion.identity;
 				// The Y flip turns only about Y and also replaces any earlier rotation.
-				cells[i].CacheTransfrom.localRotation = Quaternion.Euler(0, angle, 0);
+				cells[i].CacheTransform.localRotation = Quaternion.Euler(0, angle, 0);
 
 			}
 		}
@@ -356,7 +356,7 @@ public class UIManager : Singleton<UIManager> {
 					continue;
 				// Block id 0 also clears the cell's rotation.
 				if(blockid == 0)
-					cells[i].CacheTransfrom.localRotation = Quaternion.identity;
+					cells[i].CacheTransform.localRotation = Quaternion.identity;
 				cells[i].SetBlock(blocktypeid,blockid);
 			}
 		}

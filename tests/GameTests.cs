@@ -111,7 +111,7 @@ public class GameTests : GameTest
 		Assert.IsType<PocketWatch>(Generator().Cells[25]);
 		Assert.Equal(new[] { -224.0, -112.0 }, XY("Player"));
 		Assert.Equal(new[] { 224.0, -112.0 }, XY("ブロック0-04"));
-		Assert.Same(Engine.FindAny("ブロック0-04"), Generator().GoalNumber);
+		Assert.Same(Engine.FindAny("ブロック0-04"), Generator().Goal);
 		Assert.Equal("Empty", Generator().Cells[18].tag);
 		Assert.True(Generator().Cells[18].collider.isTrigger);
 		Assert.Equal("HardFloor", Generator().Cells[0].tag);
