@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 (AdManager), 29 (the other ad views and plug-ins, ActiveCloseButton among them), 31 (scrolling textures) and the forwarders
-/// and small behaviours of job 34 outside Result and MapEditor, then the rules they rest on: ads off,
+/// AdManager, the other ad views and plug-ins (ActiveCloseButton among them), the scrolling textures, and the forwarders
+/// and small behaviours outside Result and MapEditor, then the rules they rest on: ads off,
 /// the wall modes, the tablet ids and where the web and native banners sit.
 /// </summary>
 public class AdsAndHelpersTests : GameTest

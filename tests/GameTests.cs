@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 to 16 (the Game scene) and 32 (Fps), then the rules they rest on: map entries and their
+/// The Game scene and Fps, then the rules they rest on: map entries and their
 /// rotations, the fallback for a missing map, the time pacing, the player's moves against blocks, the
 /// enemies' and the moving trap's turns, the dwarf's absorbing and chase, the card, the warp, the
 /// pocket watch and the goal, and the game app's missing way back to the editor.

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 35 to 42: the library calls, through the game's own helper classes.
+/// The library calls, through the game's own helper classes.
 /// </summary>
 public class LibraryTests : GameTest
 {

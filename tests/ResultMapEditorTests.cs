@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 17 to 27 (Result, MapEditor and its test play) and the small behaviours of job 34 in these scenes, then the rules they rest on: the time text, the clear list and best time, the review count, the editor's
+/// Result, MapEditor and its test play, and the small behaviours in these scenes, then the rules they rest on: the time text, the clear list and best time, the review count, the editor's
 /// save formats and reload, the once-only palette blocks and rotate/flip.
 /// </summary>
 public class ResultMapEditorTests : GameTest

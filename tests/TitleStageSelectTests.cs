@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 9 (Title and StageSelect), 30 (banner-aware layout) and 33 (FadeManager), then the rules
+/// Title and StageSelect, the banner-aware layout and FadeManager, then the rules
 /// they rest on: pack parsing, the settings interval, the page order and the clear marks.
 /// </summary>
 public class TitleStageSelectTests : GameTest
