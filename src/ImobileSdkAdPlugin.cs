@@ -106,13 +106,13 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 					if(GameObject.Find(TargetBannerBaseName) != null)
 					{
 						Debug.Log(TargetBannerBaseName+"== Found");
-						GameObject _AdWebView = GameObject.Find(TargetBannerBaseName);
+						GameObject BannerBase = GameObject.Find(TargetBannerBaseName);
 						
-						left = (int)Camera.main.WorldToScreenPoint (new Vector3(_AdWebView.renderer.bounds.min.x,0,0)).x;       
-						top = (int)(Screen.height - Camera.main.WorldToScreenPoint (new Vector3(0,_AdWebView.renderer.bounds.max.y,0)).y) ;
+						left = (int)Camera.main.WorldToScreenPoint (new Vector3(BannerBase.renderer.bounds.min.x,0,0)).x;       
+						top = (int)(Screen.height - Camera.main.WorldToScreenPoint (new Vector3(0,BannerBase.renderer.bounds.max.y,0)).y) ;
 						// Width and height are half the sprite's untrimmed size times WebDpiRatio.
-						right = Screen.width - (left + (int)(_AdWebView .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.x * 0.5 * BannerWebDpiRatio ));
-						bottom = Screen.height - (top + (int)(_AdWebView .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.y * 0.5 * BannerWebDpiRatio));
+						right = Screen.width - (left + (int)(BannerBase .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.x * 0.5 * BannerWebDpiRatio ));
+						bottom = Screen.height - (top + (int)(BannerBase .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.y * 0.5 * BannerWebDpiRatio));
 						
 						
 						Debug.Log(TargetBannerBaseName+"== CreateOK");
@@ -135,19 +135,19 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 					if(GameObject.Find(TargetBannerBaseName) != null)
 					{
 						Debug.Log(TargetBannerBaseName+"== Found");
-						GameObject _AdWebView = GameObject.Find(TargetBannerBaseName);
+						GameObject BannerBase = GameObject.Find(TargetBannerBaseName);
 						
 						// For the 300-wide banner, Custom centres horizontally and follows the
 						// sprite only vertically.
 						left = (int)((Screen.width -  300 * BannerWebDpiRatio) * 0.5f);
-						top = (int)Camera.main.WorldToScreenPoint (new Vector3(0,_AdWebView.renderer.bounds.max.y,0)).y;
+						top = (int)Camera.main.WorldToScreenPoint (new Vector3(0,BannerBase.renderer.bounds.max.y,0)).y;
 						
 						top = (Screen.height - top );
 						
 						
 						
 
-						bottom = Screen.height - (top + (int)(_AdWebView .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.y * 0.5 * BannerWebDpiRatio));
+						bottom = Screen.height - (top + (int)(BannerBase .GetComponent<tk2dSprite>().GetUntrimmedBounds().size.y * 0.5 * BannerWebDpiRatio));
 					
 						
 						Debug.Log(TargetBannerBaseName+"== CreateOK");

@@ -13,7 +13,7 @@ public class MapCamera : MonoBehaviour {
 
 	UIPanel sv_panel;
 
-	Transform sv_cashtrans;
+	Transform sv_cachetrans;
 
 	// 起動時にだけ最初の位置を保存
 	Vector3 init_pos;
@@ -23,10 +23,10 @@ public class MapCamera : MonoBehaviour {
 	void Start(){
 
 		sv_panel = scrollview.GetComponent<UIPanel>();		
-		sv_cashtrans = scrollview.transform;
+		sv_cachetrans = scrollview.transform;
 
 		//キャッシュ最初の位置を保存
-		init_pos = sv_cashtrans.localPosition;
+		init_pos = sv_cachetrans.localPosition;
 
 	}//Start
 
@@ -84,7 +84,7 @@ public class MapCamera : MonoBehaviour {
 	void ResetCameraZoom(){
 
 		// Scroll position and panel clip offset are both restored, or the view stays shifted.
-		sv_cashtrans.localPosition = init_pos;
+		sv_cachetrans.localPosition = init_pos;
 		sv_panel.clipOffset = Vector2.zero;
 		CameraZoom(1);
 		SetCameraMove(false);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WebViewAd : MonoBehaviour {
     public string url;
-	private WebViewObject webViewObjectEscapeBaner;
+	private WebViewObject webViewObjectBanner;
 
 	private int BannerSize_x;
 	private int BannerSize_Y;
@@ -10,8 +10,8 @@ public class WebViewAd : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake() {
-		webViewObjectEscapeBaner = gameObject.AddComponent<WebViewObject>();
-		webViewObjectEscapeBaner.Init (
+		webViewObjectBanner = gameObject.AddComponent<WebViewObject>();
+		webViewObjectBanner.Init (
             cb: (msg) =>
             {
                 Debug.Log(string.Format("CallFromJS[{0}]", msg));
@@ -34,17 +34,17 @@ public class WebViewAd : MonoBehaviour {
 
     public void Show()
     {
-		webViewObjectEscapeBaner.LoadURLWithData(url);
-        webViewObjectEscapeBaner.SetMargins(BannerSize_x, BannerSize_Y, BannerSize_x, 0);
-        webViewObjectEscapeBaner.SetVisibility(true);
+		webViewObjectBanner.LoadURLWithData(url);
+        webViewObjectBanner.SetMargins(BannerSize_x, BannerSize_Y, BannerSize_x, 0);
+        webViewObjectBanner.SetVisibility(true);
     }
 
     public void VisibilityOn() {
-        webViewObjectEscapeBaner.SetVisibility(true);
+        webViewObjectBanner.SetVisibility(true);
     }
 
     public void VisibilityOff() {
-        webViewObjectEscapeBaner.SetVisibility(false);
+        webViewObjectBanner.SetVisibility(false);
     }
 
 	/// <summary>
