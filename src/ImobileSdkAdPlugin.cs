@@ -60,13 +60,8 @@ public class ImobileSdkAdPlugin : MonoBehaviour {
 		
 		// Only "Mobile" keeps the phone ids. Any other value, including an unset one, switches to
 		// the tablet ids.
-		if(BannerDevice == "Mobile")
+		if(BannerDevice != "Mobile")
 		{
-			media_id = media_id;
-			spot_id = spot_id;
-			
-		}
-		else{
 			media_id = media_id_Tab;
 			spot_id = spot_id_Tab;
 		}
